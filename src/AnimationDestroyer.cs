@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AnimationDestroyer : MonoBehaviour
+{
+    public void Destroy()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Iamge : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
