@@ -7,7 +7,7 @@ public class Blink : MonoBehaviour
   private int blinkTimes;
   private bool loop;
 
-  public void Activate(float delay, bool loopForever = false)
+  public void Activate(float delay = 0, bool loopForever = false)
   {
     blinkTimes = 0;
     loop = loopForever;

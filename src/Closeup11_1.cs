@@ -45,7 +45,7 @@ public class Closeup11_1 : Closeup {
     public void ChargeButton() {
         electricity.SetActive(true);
         buttonCharged = true;
-        button.hintEnabled = true;
+        button.hasHint = true;
     }
 
     public void UpdateDoor(float horizRotator) {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Prime31;
 
 public class Closeup14_5 : Closeup
 {

@@ -58,7 +58,7 @@ public class Inventory : MonoBehaviour
 
         items = new GameObject[numSlots];
         
-        if (ScaleManager.screenType == ScreenType.NARROW)
+        if (ScaleManager.screenType == ScaleManager.RatioType.Narrow)
         {
             SetNarrowState();
         }

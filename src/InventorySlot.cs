@@ -12,7 +12,7 @@ public class InventorySlot : MonoBehaviour {
     {
         if (info == null)
         {
-            RectTransform prefab = (ScaleManager.screenType == ScreenType.NARROW) ? prefabNarrow : prefabWide;
+            RectTransform prefab = (ScaleManager.screenType == ScaleManager.RatioType.Narrow) ? prefabNarrow : prefabWide;
             info = Instantiate(prefab, this.transform.parent);
 
             info.transform.localPosition = new Vector2(info.transform.localPosition.x, this.transform.localPosition.y);
@@ -40,7 +40,7 @@ public class InventorySlot : MonoBehaviour {
 
         float width = infoText.preferredWidth;
 
-        if (ScaleManager.screenType == ScreenType.NARROW)
+        if (ScaleManager.screenType == ScaleManager.RatioType.Narrow)
         {
             info.transform.position = this.gameObject.transform.position;            
             LeanTween.moveLocalY(info.gameObject, -605, 0.2f).setEaseOutBack();
@@ -74,7 +74,7 @@ public class InventorySlot : MonoBehaviour {
     {
         CancelInvoke();
 
-        if (ScaleManager.screenType == ScreenType.NARROW)
+        if (ScaleManager.screenType == ScaleManager.RatioType.Narrow)
         {
             LeanTween.moveLocalY(info.gameObject, -690, 0.2f).setEaseInBack().setOnComplete(Deactivate);
         }

@@ -23,7 +23,7 @@ public class TextBox : MonoBehaviour
 		if (shown && text == t) return;
 		int s1 = Random.Range (0, 2);
 		int s2 = Random.Range (0, 2);
-		if (ScaleManager.screenType == ScaleManager.ScreenType.IPAD) {
+		if (ScaleManager.screenType == ScaleManager.RatioType.IPAD) {
 			background.GetComponent <RectTransform> ().sizeDelta = new Vector2 (650f, 164f);
 			scale = 0.88f;
 		}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ArrowBtn : BaseComponent {
+	public enum ArrowType { Left, Right }
+	public int order;
+	public ArrowBtn.ArrowType type;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class AttractAttention : MonoBehaviour {
+	public void Attract(float time) { }
+}

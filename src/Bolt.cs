@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Bolt : MonoBehaviour {
+	public int id;
+	public void Remove() { }
+}

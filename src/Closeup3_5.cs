@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Closeup3_5 : Closeup {
+	public void Pressed(KeypadButton button) { }
+}

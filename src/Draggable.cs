@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Draggable : BaseComponent {
+	public bool dragging;
+	public float minX;
+	public float maxX;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class EnvironmentSound : MonoBehaviour {
+	public float volume;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class EventManager {
+	public enum InventoryEventType { Select, Deselect, Combine, Collect }
+	public delegate void InventoryEventHandler(InventoryEventType type, InventoryItem item);
+	public static event EventManager.InventoryEventHandler OnInventoryEvent;
+	public static void FireInventoryEvent(EventManager.InventoryEventType type, InventoryItem item) { }
+}

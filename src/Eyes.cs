@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Eyes : MonoBehaviour {
+	public void LookAt(Vector3 target) { }
+}

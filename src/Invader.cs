@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Invader : MonoBehaviour {
+	public float threshHold;
+	public bool isAlive() { return default; }
+	public void Kill() { }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class JoystickButton : MonoBehaviour {
+	public void SetState(bool flag) { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PressureArrow : MonoBehaviour {
+	public bool shake;
+	public void SetValue(float value) { }
+}
