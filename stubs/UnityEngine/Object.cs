@@ -265,7 +265,8 @@ namespace UnityEngine
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					object value = f.GetValue(c);
-					if (value is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
+					if (value is Events.UnityEvent ev) f.SetValue(c, ev.CopyFor(t => map.TryGetValue(t, out Object m) ? m : t));
+					else if (value is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
 					else if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
 					{
 						Array copy = (Array)array.Clone();

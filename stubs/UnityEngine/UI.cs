@@ -1,7 +1,9 @@
 // Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems):
 // canvas elements that keep their text, sprite and colour, buttons with onClick, and an
 // EventSystem that tells whether the pointer is over a UI element. Nothing is drawn.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Linq;
 using UnityEngine.Events;
 
@@ -18,12 +20,27 @@ namespace UnityEngine.Events
 	public class UnityEvent
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
+		readonly List<(Object target, MethodInfo method)> persistent = new List<(Object, MethodInfo)>();
+
 		public void AddListener(UnityAction call) => listeners.Add(call);
 		public void RemoveListener(UnityAction call) => listeners.Remove(call);
 		public void RemoveAllListeners() => listeners.Clear();
+
+		// A call wired in the editor (the scene): kept by Instantiate, pointed at the copy's
+		// component, and not removed by RemoveAllListeners, as in Unity.
+		public void AddPersistentListener(UnityAction call) => persistent.Add(((Object)call.Target, call.Method));
+
 		public void Invoke()
 		{
+			foreach (var (target, method) in persistent.ToList()) method.Invoke(target, null);
 			foreach (UnityAction call in listeners.ToList()) call();
+		}
+
+		internal UnityEvent CopyFor(Func<Object, Object> map)
+		{
+			var copy = (UnityEvent)Activator.CreateInstance(GetType());
+			foreach (var (target, method) in persistent) copy.persistent.Add((map(target), method));
+			return copy;
 		}
 	}
 }
@@ -64,8 +81,6 @@ namespace UnityEngine.UI
 	{
 		public bool interactable = true;
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-
-		internal override void OnCloned() { onClick = new ButtonClickedEvent(); }
 
 		public class ButtonClickedEvent : UnityEvent { }
 	}
