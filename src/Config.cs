@@ -1,9 +1,10 @@
 using UnityEngine;
 
 public static class Config {
-	public static int hintPointsForShowHint;
-	public static int hintPointsForPuzzleSkip;
-	public static int hintPointsPerRewardedVideo;
-	public static float FULL_HD;
-	public static float TOOLTIP_STAY;
+	public static int hintPointsAtStart = 20;
+	public static int hintPointsForShowHint = 10;
+	public static int hintPointsForPuzzleSkip = 30;
+	public static int hintPointsPerRewardedVideo = 20;
+	public static float FULL_HD = 16f / 9f;
+	public static float TOOLTIP_STAY = 2f;
 }

@@ -4,5 +4,8 @@ using UnityEngine.UI;
 public class CustomButton : MonoBehaviour {
 	public Button button;
 	public string textId;
-	public void Enable(bool flag) { }
+
+	public void Enable(bool flag) {
+		button.enabled = flag;
+	}
 }

@@ -1,5 +1,7 @@
 using UnityEngine;
 
 public class HintArrow : MonoBehaviour {
-	public void Hide() { }
+	public void Hide() {
+		gameObject.SetActive(false);
+	}
 }

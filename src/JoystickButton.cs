@@ -1,5 +1,32 @@
 using UnityEngine;
 
+// The arcade fire button of Closeup12_7: it fires while held down.
+[RequireComponent(typeof(SpriteRenderer))]
 public class JoystickButton : MonoBehaviour {
-	public void SetState(bool flag) { }
+	public Sprite upSprite;
+	public Sprite downSprite;
+	bool pressed;
+
+	void OnMouseDown() {
+		if (!enabled) {
+			return;
+		}
+
+		SetState(true);
+	}
+
+	void OnMouseUp() {
+		SetState(false);
+	}
+
+	void Update() {
+		if (pressed) {
+			Closeup12_7.instance.Fire();
+		}
+	}
+
+	public void SetState(bool pressed) {
+		this.pressed = pressed;
+		GetComponent<SpriteRenderer>().sprite = pressed ? downSprite : upSprite;
+	}
 }

@@ -77,6 +77,8 @@ namespace UnityEngine
 			openedUrls.Add(url);
 			Debug.Log("OpenURL " + url);
 		}
+
+		public static void Quit() => Debug.Log("Application.Quit");
 	}
 
 	// Loads files of the "Resources" folder beside the program: "Promo/config" finds
@@ -140,6 +142,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
+		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
 		public bool isPlaying { get; private set; }
