@@ -12,6 +12,14 @@ public class Level12 : Level {
 				Closeup12_1.instance.Win();
 				Closeup12_3.instance.EnablePuzzleSkip();
 				break;
+			case "DartsPuzzleSolved":
+				Closeup12_1.instance.DartsSolved();
+				Closeup12_6.instance.OpenDartsTop();
+				break;
+			case "DancePuzzleComplete":
+				Closeup12_4.instance.OpenExit();
+				Closeup12_6.instance.OpenExit();
+				break;
 			case "HintTaken":
 				Closeup12_6.instance.EnableDanceHint();
 				break;
