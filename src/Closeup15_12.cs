@@ -130,9 +130,9 @@ public class Closeup15_12 : Closeup {
 	}
 
 	void FinishPuzzle() {
-		this.gears[1].endPosition.x = -1.7f;
+		this.gears[2].endPosition.x = -1.7f;
 		this.gears[0].endPosition.x = -0.13f;
-		this.gears[2].endPosition.x = 1.47f;
+		this.gears[1].endPosition.x = 1.47f;
 
 		foreach(GearSlider2 gearSlider in this.gears) {
 			gearSlider.enabled = false;

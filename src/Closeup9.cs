@@ -431,7 +431,7 @@ public class Closeup9_9 : Closeup
 
 		foreach (PipeSlot slot in pipeSlots)
 		{
-			LeanTween.rotateZ(slot.pipe.gameObject, slot.correctRotation, 0.2f);
+			LeanTween.rotateZ(pipes.First(p => p.id == slot.correctId).gameObject, slot.correctRotation, 0.2f);
 		}
 		PuzzleComplete();
 	}
