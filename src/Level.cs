@@ -26,11 +26,14 @@ public class Level : MonoBehaviour {
 			Closeup closeup = closeupControllers[i];
 			if (closeup == null) continue; // a closeup the level doesn't have
 			closeup.level = this;
+			// set up shown, as the scene holds it, then hidden until opened
+			closeup.gameObject.SetActive(true);
 			foreach (BaseComponent component in closeup.GetComponentsInChildren<BaseComponent>(true)) {
 				component.main = closeup;
 				component.Init();
 			}
 			closeup.Init();
+			closeup.gameObject.SetActive(false);
 		}
 		InitLevel();
 	}

@@ -36,6 +36,7 @@ public abstract class GameTest : IDisposable {
 
 	// Sets each unset public field of a component that holds a game object or a component
 	// to a new child object named like the field, as the scene would; arrays become empty.
+	// Fields of a level or a closeup are left to the level, which sets them.
 	// The new components' own fields are filled too, down to the given depth.
 	protected static T Fill<T>(T component, int depth = 2) where T : Component {
 		foreach (FieldInfo f in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
@@ -43,7 +44,7 @@ public abstract class GameTest : IDisposable {
 			Type type = f.FieldType;
 			if (type == typeof(GameObject)) {
 				f.SetValue(component, Make<Transform>(f.Name, component.transform).gameObject);
-			} else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) {
+			} else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !typeof(Level).IsAssignableFrom(type) && !typeof(Closeup).IsAssignableFrom(type)) {
 				Component made = (Component)typeof(GameTest).GetMethod(nameof(Make), BindingFlags.NonPublic | BindingFlags.Static)
 					.MakeGenericMethod(type).Invoke(null, new object[] { f.Name, component.transform });
 				if (depth > 1) Fill(made, depth - 1);
