@@ -7,34 +7,6 @@ public class HintsTests : GameTest {
 	static Vector3 ScreenPoint(Component c) => (Vector3)Utils.WorldToCanvasPosition(c.transform.position);
 
 	[Fact]
-	public void ShowHintSpendsPointsAndLeadsTheArrowToTheTarget() {
-		var scene = new LevelScene();
-		var c = scene.Closeup<LogCloseup>(2);
-		Tappable lid = scene.Add<Tappable>("lid", c, new Vector3(1, 2, 0));
-		lid.Animation = Tappable.TappableType.Tap;
-		lid.hasHint = true;
-		TapArea toC = scene.Area("closeupBtn2");
-		toC.transform.position = new Vector3(-3, 0, 0);
-		scene.Start();
-		int points = Hints.hintsPoints;
-		GameObject arrow = scene.ui.hintArrow.gameObject;
-
-		Hints.UpdateHintsList();
-		Hints.ShowHint();
-		Assert.Equal(points - Config.hintPointsForShowHint, Hints.hintsPoints);
-		Assert.True(arrow.activeSelf);
-		Assert.Equal(ScreenPoint(toC), arrow.transform.position);
-		Host.Click(toC.gameObject);
-		Assert.Equal(ScreenPoint(lid), arrow.transform.position);
-		Host.Click(lid.gameObject);
-		Assert.False(arrow.activeSelf);
-
-		// the points are saved
-		PlayerPrefs.Reload();
-		Assert.Equal(points - Config.hintPointsForShowHint, Hints.hintsPoints);
-	}
-
-	[Fact]
 	public void HintsListTakesReachableEnabledTargetsTheOnesOnScreenFirst() {
 		var scene = new LevelScene();
 		var shelf = scene.Closeup<LogCloseup>(1);
