@@ -526,4 +526,59 @@ public class Levels7to10Tests : GameTest {
 		Assert.All(c.blocks, b => Assert.Equal(0f, b.transform.eulerAngles.z, 2));
 		Assert.Equal(new[] { "PuzzleActivated", "NumbersPuzzleComplete" }, actions);
 	}
+
+	[Fact]
+	public void JewelryBoxMarblesMoveByTapsAndATurnUntilSolvedAndResetSetsThemBack() {
+		Level(10);
+		var c = scene.Closeup<Closeup10_7>(7);
+		c.resetButton = Part<Tappable>("reset", c, 5);
+		c.emptyPad = c.currentEmptySlot = Make<MarbleSlot>("pad", c.transform);
+		c.emptyPad.gridPosition = new Vector2(-1, -1);
+		c.rotators = new RingRotator[3];
+		c.marbles = new Marble[24];
+		var slots = new MarbleSlot[3][];
+		// ring r: slot (k, r) at 45k degrees, radius r+1, type "abc"[r], holding marbles[8r+k]
+		for (int r = 0; r < 3; r++) {
+			RingRotator ring = c.rotators[r] = Part<RingRotator>("ring" + r, c);
+			(ring.main, ring.Id, slots[r]) = (c, r, new MarbleSlot[8]);
+			for (int k = 0; k < 8; k++) {
+				MarbleSlot s = slots[r][k] = Make<MarbleSlot>("slot", ring.transform);
+				s.transform.localPosition = Quaternion.AngleAxis(45 * k, Vector3.forward) * new Vector3(r + 1, 0);
+				(s.gridPosition, s.type) = (new Vector2(k, r), "abc"[r].ToString());
+				Marble m = c.marbles[8 * r + k] = Make<Marble>("marble", s.transform);
+				(m.gridPosition, m.color) = (s.gridPosition, s.type);
+			}
+		}
+		(c.innerMarbleSlots, c.middleMarbleSlots, c.outerMarbleSlots) = (slots[0], slots[1], slots[2]);
+		(c.marbles[1].color, c.marbles[8].color) = ("b", "a");
+		scene.Start();
+		Open(7);
+
+		// a tap on a marble lands on a ring (MouseDown puts the mouse at the ring's centre: it moves before release)
+		void Tap(int ring, int marble) {
+			Host.MouseDown(c.rotators[ring].gameObject);
+			Host.MoveMouse(Camera.main.WorldToScreenPoint(c.marbles[marble].transform.position));
+			Host.MouseUp();
+			Host.Run(0.5f);
+		}
+		Tap(0, 0);
+		Tap(1, 8);
+		Assert.Same(slots[0][0].transform, c.marbles[8].transform.parent);
+		Host.Click(c.resetButton.gameObject);
+		Assert.All(c.marbles.Select((m, i) => m.transform.parent == slots[i / 8][i % 8].transform && m.transform.localPosition == Vector3.zero), Assert.True);
+
+		// inner 0 to the pad, middle 0 in, the middle ring turns 45 degrees, inner 1 to middle 0, the pad's marble to inner 1
+		Tap(0, 0);
+		Tap(1, 8);
+		Host.Drag(c.rotators[1].gameObject, new Vector3(2.5f, 2.5f));
+		Host.Run(0.5f);
+		Tap(0, 1);
+		Assert.Empty(actions);
+		Tap(0, 0);
+		Host.Run(1.5f);
+		Assert.True(c.isComplete);
+		Assert.All(slots.SelectMany(s => s), s => Assert.True(s.correct));
+		Assert.False(c.resetButton.isEnabled || c.rotators.Any(r => r.enabled));
+		Assert.Equal(new[] { "JewelryPuzzleSolved" }, actions);
+	}
 }
