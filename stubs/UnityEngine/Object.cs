@@ -62,8 +62,6 @@ namespace UnityEngine
 
 		public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
 
-		public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
-
 		public static T FindObjectOfType<T>() where T : Object =>
 			Host.AllGameObjects().Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.components).OfType<T>().FirstOrDefault(c => c);

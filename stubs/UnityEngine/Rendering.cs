@@ -28,7 +28,6 @@ namespace UnityEngine
 		public Material() { vectors = new Dictionary<string, Vector4>(); }
 		public Material(Material source) { vectors = new Dictionary<string, Vector4>(source.vectors); }
 		public void SetVector(string property, Vector4 value) => vectors[property] = value;
-		public Vector4 GetVector(string property) => vectors.TryGetValue(property, out Vector4 v) ? v : default;
 	}
 
 	public class LineRenderer : Renderer

@@ -62,8 +62,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 		public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
 	}
 
@@ -186,14 +184,8 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
-		public static bool HasKey(string key) => Values.ContainsKey(key);
 
 		public static void SetInt(string key, int value) => Values[key] = value.ToString();
-		public static void SetFloat(string key, float value) => Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
-		public static void SetString(string key, string value) => Values[key] = value;
-		public static void DeleteKey(string key) => Values.Remove(key);
 
 		public static void DeleteAll()
 		{
@@ -228,7 +220,6 @@ namespace UnityEngine
 		public override bool keepWaiting => !isDone;
 		public string error => !isDone ? null : task.IsFaulted || task.IsCanceled ? (task.Exception?.GetBaseException().Message ?? "canceled") : null;
 		public string text => isDone && error == null ? System.Text.Encoding.UTF8.GetString(task.Result) : "";
-		public byte[] bytes => isDone && error == null ? task.Result : new byte[0];
 		public Texture2D texture => isDone && error == null ? new Texture2D(url) : null;
 	}
 }

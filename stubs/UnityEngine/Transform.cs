@@ -44,7 +44,6 @@ namespace UnityEngine
 
 		public Transform parent { get => parentTransform; set => SetParent(value, true); }
 		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
 		public Transform Find(string name)
@@ -82,8 +81,6 @@ namespace UnityEngine
 			parentTransform.children.Insert(index, this);
 		}
 
-		public int GetSiblingIndex() => parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 inParent = localRot * Vector3.Scale(localScl, p) + localPos;
@@ -101,7 +98,6 @@ namespace UnityEngine
 
 		public void Rotate(float x, float y, float z) => localRot = localRot * Quaternion.Euler(x, y, z);
 		public void Rotate(Vector3 eulers) => Rotate(eulers.x, eulers.y, eulers.z);
-		public void Translate(Vector3 v) => position += rotation * v;
 
 		internal void CopyLocal(Transform other)
 		{
