@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,7 +6,6 @@ using Xunit;
 public class ComponentsTests : GameTest {
 
 	static readonly List<string> actions = new List<string>();
-	readonly string shippedResources = Resources.root;
 
 	// A level that records its closeups' actions.
 	public class RecLevel : Level {
@@ -24,14 +21,6 @@ public class ComponentsTests : GameTest {
 
 	public ComponentsTests() { actions.Clear(); }
 
-	public override void Dispose() {
-		if (Resources.root != shippedResources) {
-			Resources.root = shippedResources;
-			Language.Load(new Font[2]);
-		}
-		base.Dispose();
-	}
-
 	// The player selects the item and uses it on the target.
 	static void Use(LevelScene scene, string item, Component target) {
 		Inventory.instance.CollectItem(item, Vector2.zero, true);
@@ -44,15 +33,6 @@ public class ComponentsTests : GameTest {
 		Enumerable.Range(0, count).Select(i => Make<Transform>("object" + i, parent.transform).gameObject).ToArray();
 
 	static Sprite[] Sprites(int count) => Enumerable.Range(0, count).Select(i => new Sprite { name = "frame" + i }).ToArray();
-
-	// Texts of the language file, in place of the shipped one.
-	void Lines(string text) {
-		string dir = Path.Combine(Path.GetTempPath(), "StrangerCasesTests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(dir, "Language"));
-		File.WriteAllText(Path.Combine(dir, "Language", "English.txt"), text);
-		Resources.root = dir;
-		Language.Load(new Font[2]);
-	}
 
 	// --- Closeup7_4: wire tiles ---
 
@@ -555,7 +535,7 @@ public class ComponentsTests : GameTest {
 
 	[Fact]
 	public void TheGuardWatchesTheBellOffersTheMuffinAndShoutsAtTheAlarm() {
-		Lines("level3_1Text1=Want a muffin?\nlevel3_1Text3=Fire!\n");
+		Language.Load(new Font[2]);
 		var scene = new LevelScene(typeof(RecLevel), 3);
 		Fill(scene.ui);
 		var c = scene.Closeup<Closeup3_1>(1);
@@ -581,7 +561,7 @@ public class ComponentsTests : GameTest {
 		Host.Run(1.5f);
 		Assert.Equal(new[] { false, true, false, false }, c.character.poses.Select(p => p.activeSelf));
 		Assert.True(box.shown);
-		Assert.Equal("Want a muffin?", box.textfield.text);
+		Assert.Equal(Language.GetText("level3_1Text1"), box.textfield.text);
 
 		Host.Click(c.muffin.gameObject);
 		Assert.False(box.shown);
@@ -593,13 +573,13 @@ public class ComponentsTests : GameTest {
 		Host.Click(bell.gameObject);
 		Host.Run(0.5f);
 		Assert.Equal(3, c.character.state);
-		Assert.Equal("Fire!", box.textfield.text);
+		Assert.Equal(Language.GetText("level3_1Text3"), box.textfield.text);
 		Assert.True(box.shown);
 	}
 
 	[Fact]
 	public void TheGamerTellsTheDartsComboWhenTappedUntilTheDartsAreSolved() {
-		Lines("level12_1Text1=Two bulls and a double 13!\n");
+		Language.Load(new Font[2]);
 		var scene = new LevelScene(typeof(RecLevel), 12);
 		Fill(scene.ui);
 		var c = scene.Closeup<Closeup12_1>(1);
@@ -616,7 +596,7 @@ public class ComponentsTests : GameTest {
 		Host.Run(7f);
 		Assert.Same(c, scene.level.openCloseup);
 		Assert.True(c.gamer.poses[1].activeSelf);
-		Assert.Equal("Two bulls and a double 13!", box.textfield.text);
+		Assert.Equal(Language.GetText("level12_1Text1"), box.textfield.text);
 
 		c.gamer.Hide();
 		Assert.False(box.shown);
