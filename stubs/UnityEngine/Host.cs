@@ -21,7 +21,6 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Invocation> invocations = new List<Invocation>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(float time, Action action)> scheduled = new List<(float, Action)>();
 		static readonly HashSet<Object> toDestroy = new HashSet<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static GameObject pressed;
@@ -72,7 +71,7 @@ namespace UnityEngine
 			{
 				mb.onEnableCalled = false;
 				Call(mb, "OnDisable");
-				if (!mb.gameObject.activeInHierarchy) StopCoroutines(mb, null);
+				if (!mb.gameObject.activeInHierarchy) StopCoroutines(mb);
 			}
 		}
 
@@ -107,7 +106,7 @@ namespace UnityEngine
 				if (mb.awoken) Call(mb, "OnDestroy");
 				behaviours.Remove(mb);
 				CancelInvokes(mb, null);
-				StopCoroutines(mb, null);
+				StopCoroutines(mb);
 			}
 			c.destroyed = true;
 		}
@@ -120,7 +119,6 @@ namespace UnityEngine
 			behaviours.Clear();
 			invocations.Clear();
 			coroutines.Clear();
-			scheduled.Clear();
 			toDestroy.Clear();
 			errors.Clear();
 			pressed = null;
@@ -157,11 +155,6 @@ namespace UnityEngine
 				}
 
 			RunInvokes();
-			foreach (var s in scheduled.Where(s => s.time <= Time.time).ToList())
-			{
-				scheduled.Remove(s);
-				Guard(s.action);
-			}
 			ForActive("Update");
 			RunCoroutines();
 			ForActive("LateUpdate");
@@ -180,8 +173,6 @@ namespace UnityEngine
 				if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, callback);
 		}
 
-		internal static void Schedule(float delay, Action action) => scheduled.Add((Time.time + delay, action));
-
 		// --- Invoke -------------------------------------------------------------------
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat) =>
@@ -191,7 +182,7 @@ namespace UnityEngine
 			invocations.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
 
 		internal static bool IsInvoking(MonoBehaviour target, string method) =>
-			invocations.Any(i => i.target == (object)target && (method == null || i.method == method));
+			invocations.Any(i => i.target == (object)target && i.method == method);
 
 		static void RunInvokes()
 		{
@@ -215,9 +206,9 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Coroutine which)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner && (which == null || c == which)).ToList())
+			foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner).ToList())
 			{
 				co.done = true;
 				coroutines.Remove(co);
@@ -230,7 +221,6 @@ namespace UnityEngine
 			{
 				if (co.done) continue;
 				if (co.waitingFor is WaitForSeconds && Time.time + 1e-5f < co.resumeAt) continue;
-				if (co.waitingFor is Coroutine other && !other.done) continue;
 				Advance(co);
 			}
 		}

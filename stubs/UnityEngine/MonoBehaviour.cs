@@ -15,12 +15,10 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => Host.CancelInvokes(this, null);
 		public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);
-		public bool IsInvoking() => Host.IsInvoking(this, null);
 		public bool IsInvoking(string methodName) => Host.IsInvoking(this, methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
-		public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, routine);
-		public void StopAllCoroutines() => Host.StopCoroutines(this, null);
+		public void StopAllCoroutines() => Host.StopCoroutines(this);
 
 		public static void print(object message) => Debug.Log(message);
 	}

@@ -53,14 +53,12 @@ namespace UnityEngine
 			return (T)(Object)clone.components[index];
 		}
 
-		public static void Destroy(Object obj, float t = 0f)
+		public static void Destroy(Object obj)
 		{
-			if (obj is null) return;
-			if (t > 0f) Host.Schedule(t, () => Destroy(obj));
-			else Host.MarkForDestroy(obj);
+			if (!(obj is null)) Host.MarkForDestroy(obj);
 		}
 
-		public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
+		public static void DestroyObject(Object obj) => Destroy(obj);
 
 		public static T FindObjectOfType<T>() where T : Object =>
 			Host.AllGameObjects().Where(g => g.activeInHierarchy)
