@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 // What the game's Unity scene holds: the camera, the menu world with level select and main
 // menu, the level UI with the inventory, the windows (index = WindowType), the rate popup and the
-// 15 levels (inactive, as prefabs; level 1 has a tap area "closeupBtn6" opening closeup 6 with a
+// 15 levels (inactive, as prefabs; level 1, a Level1, has a tap area "closeupBtn6" opening closeup 6 with a
 // "ladder"). UI canvases are centred on the 1920x1080 screen.
 //   Main main = Scene.Build(); Host.Step();   // Main starts: the main menu; main's fields lead to the rest
 //   Scene.SetLevel(2, myLevel);               // a test's own level object (closeupControllers, mainView set)
@@ -118,7 +118,7 @@ public static class Scene {
 		Game game = main.GetComponent<Game>();
 		game.levels = new GameObject[15];
 		for (int i = 1; i <= 15; i++) {
-			Level level = new GameObject("Level" + i, typeof(Level)).GetComponent<Level>();
+			Level level = new GameObject("Level" + i, i == 1 ? typeof(Level1) : typeof(Level)).GetComponent<Level>();
 			level.closeupControllers = new Closeup[0];
 			level.mainView = Child("mainView", level.transform).gameObject;
 			SetLevel(i, level.gameObject);

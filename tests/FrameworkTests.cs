@@ -137,6 +137,37 @@ public class FrameworkTests : GameTest {
 	}
 
 	[Fact]
+	public void Level1CoverOffOpensTheBucketAndTheFedDogTheWayOn() {
+		var scene = new LevelScene(typeof(Level1));
+		var shed = scene.Closeup<Closeup1_2>(2);
+		shed.cover = scene.Add<Slider>("cover", shed);
+		shed.cover.endPosition = new Vector3(3, 0, 0);
+		shed.cover.maxValue = 1;
+		shed.cover.snap = true;
+		shed.cover.snapPositions = new float[] { 0, 1 };
+		shed.items = new Draggable[0];
+		var bucket = Fill(scene.Closeup<Closeup1_5>(5));
+		var yard = Fill(scene.Closeup<Closeup1_7>(7));
+		yard.dogHead.frames = new[] { new Sprite() };
+		UseTarget dog = scene.Add<UseTarget>("angryDog", yard);
+		dog.id = "Level1Food";
+		TapArea way = scene.Area("closeupBtn4");
+		way.isEnabled = false;
+		scene.Start();
+
+		scene.level.OpenCloseup(2);
+		Host.Drag(shed.cover.gameObject, new Vector3(2.6f, 0, 0));
+		Host.Run(0.7f);
+		Assert.True(bucket.bucketOpen.activeSelf && !bucket.bucketAll.activeSelf);
+		scene.level.OpenCloseup(7);
+		Inventory.instance.CollectItem("Level1Food", Vector2.zero, true);
+		Host.Press(scene.Item(0).button);
+		Host.Click(dog.gameObject);
+		Host.Run(1);
+		Assert.True(way.isEnabled);
+	}
+
+	[Fact]
 	public void FireAlarmCutSceneBlocksInputAndPlaysTheAlarm() {
 		string root = Resources.root;
 		Resources.root = Path.Combine(Application.persistentDataPath, "Resources");
