@@ -74,7 +74,7 @@ public static class Scene {
 		Inventory inventory = Make<Inventory>("inventory", ui.transform);
 		ui.inventory = inventory.gameObject;
 		inventory.slots = new GameObject[5];
-		RectTransform tooltip = Make<RectTransform>("tooltip", prefabs);
+		RectTransform tooltip = Place(Make<RectTransform>("tooltip", prefabs), 445, 0); // where InventorySlot.Hide sends it
 		Make<Text>("text", tooltip);
 		for (int i = 0; i < 5; i++) {
 			InventorySlot slot = Place(Make<InventorySlot>("slot" + i, inventory.transform), 860, 240 - i * 120);

@@ -50,8 +50,10 @@ public static class Hints {
 	}
 
 	public static void ShowHint() {
+		object hint = availableHints.Count > 0 ? availableHints[0] : skippablePuzzles.FirstOrDefault(puzzle => puzzle != (object)Level.instance.openCloseup);
+		if (hint == null) return; // nothing to point at: the open puzzle has its skip button
 		hintsPoints -= Config.hintPointsForShowHint;
-		target = availableHints.Count > 0 ? availableHints[0] : skippablePuzzles.FirstOrDefault();
+		target = hint;
 		PointArrow();
 	}
 

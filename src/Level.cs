@@ -76,6 +76,7 @@ public class Level : MonoBehaviour {
 	}
 
 	public void OpenCloseup(int id, int source = 0) {
+		LevelUI.instance.HandleCameraChange();
 		LeaveCloseup();
 		mainView.SetActive(false);
 		openCloseup = closeupControllers[id];
@@ -102,6 +103,7 @@ public class Level : MonoBehaviour {
 	}
 
 	public void OpenMainCamera() {
+		LevelUI.instance.HandleCameraChange();
 		LeaveCloseup();
 		mainView.SetActive(true);
 		LevelUI.instance.HideBackButton();

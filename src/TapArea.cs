@@ -6,7 +6,8 @@ public class TapArea : BaseComponent {
 	public string id;
 
 	void OnMouseDown() {
-		if (!isEnabled || IsPointerOverUIObject()) {
+		// a disabled "closeupBtnN" still reports its tap, and opens nothing
+		if (!isEnabled && Opens() == 0 || IsPointerOverUIObject()) {
 			return;
 		}
 
@@ -19,7 +20,7 @@ public class TapArea : BaseComponent {
 			level.Tapped(id);
 		}
 
-		if (Opens() > 0) {
+		if (isEnabled && Opens() > 0) {
 			level.OpenCloseup(Opens(), level.CloseupId(main));
 		}
 	}

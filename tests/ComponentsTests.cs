@@ -544,6 +544,8 @@ public class ComponentsTests : GameTest {
 		c.character.Eyes = Make<Eyes>("eyes", c.character.transform);
 		Tappable bell = scene.Add<Tappable>("bellPivot", c);
 		bell.Animation = Tappable.TappableType.Tap;
+		TapArea safe = scene.Area("closeupBtn5", c);
+		safe.isEnabled = false;
 		Fill(c);
 		c.man1.AddComponent<SpriteRenderer>();
 		c.muffin.itemId = "Level3Muffin2";
@@ -556,6 +558,11 @@ public class ComponentsTests : GameTest {
 		Vector3 eyes = c.character.Eyes.transform.localPosition;
 		Assert.Equal(0.05f, eyes.magnitude, 3);
 		Assert.True(eyes.x < -0.03f && eyes.y < -0.02f);
+		// the way to the safe, still closed, turns his eyes to it
+		Host.Click(safe.gameObject);
+		Host.Run(1f);
+		Assert.True(c.character.Eyes.transform.localPosition.x > 0.03f);
+		Assert.Same(c, scene.level.openCloseup);
 
 		c.ShowMuffin();
 		Host.Run(1.5f);
@@ -570,6 +577,12 @@ public class ComponentsTests : GameTest {
 		Assert.True(c.character.poses[2].activeSelf);
 
 		c.ActivateFireAlarm();
+		// a line asked for with a delay is dropped when the player leaves
+		Host.Click(bell.gameObject);
+		Host.Press(scene.back);
+		Host.Run(0.5f);
+		Assert.False(box.shown);
+		scene.level.OpenCloseup(1);
 		Host.Click(bell.gameObject);
 		Host.Run(0.5f);
 		Assert.Equal(3, c.character.state);

@@ -73,6 +73,7 @@ public class HintsTests : GameTest {
 		Hints.UpdateHintsList();
 		Assert.True(Hints.canSkipPuzzle);
 		Hints.hintsPoints = Config.hintPointsForPuzzleSkip + 5;
+		Hints.ShowHint(); // nothing to point at but the open puzzle: no points taken
 		Hints.SkipPuzzle();
 		Assert.Equal(5, Hints.hintsPoints);
 		Assert.False(gas.canSkip || knob.isEnabled);

@@ -205,7 +205,7 @@ namespace UnityEngine
 	public class SerializeField : Attribute { }
 
 	// Instantiate: copies a game object with its children and components, and points
-	// the references that lead inside the original at their copies.
+	// the references that lead inside the original at their copies; arrays are copied, as Unity does.
 	static class Cloner
 	{
 		public static GameObject Clone(GameObject source, Transform parent, bool worldSpace)
@@ -263,7 +263,7 @@ namespace UnityEngine
 					object value = f.GetValue(c);
 					if (value is Events.UnityEvent ev) f.SetValue(c, ev.CopyFor(t => map.TryGetValue(t, out Object m) ? m : t));
 					else if (value is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
-					else if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
+					else if (value is Array array)
 					{
 						Array copy = (Array)array.Clone();
 						for (int i = 0; i < copy.Length; i++)
