@@ -12,6 +12,7 @@ public class Levels2to5Tests : GameTest {
 	public class Rec : Level { public override void CloseupAction(string action) { actions.Add(action); } }
 	public class Rec2 : Level2 { public override void CloseupAction(string action) { actions.Add(action); base.CloseupAction(action); } }
 	public class Rec3 : Level3 { public override void CloseupAction(string action) { actions.Add(action); base.CloseupAction(action); } }
+	public class Rec4 : Level4 { public override void CloseupAction(string action) { actions.Add(action); base.CloseupAction(action); } }
 
 	Level level;
 
@@ -133,6 +134,8 @@ public class Levels2to5Tests : GameTest {
 		Part<TapArea>("closeupBtn6", door, null, false);
 		Part<TapArea>("stairs", door, null, false);
 		Fill(door);
+		var safe = Closeup<Closeup2_6>(6);
+		safe.rudder = Knob("rudder", safe, -360);
 		var cellar = Closeup<Closeup2_7>(7);
 		cellar.barrels = new[] { -4, -2.4f, -0.8f, 1.6f, 3.2f }.Select((x, i) => Part<Draggable>("barrel" + i, cellar, x: x)).ToArray();
 		cellar.barrels[3].minX = 0.8f;
@@ -148,7 +151,7 @@ public class Levels2to5Tests : GameTest {
 		Play(2);
 		var l = (Level2)level;
 
-		// the latch (a quarter turn snaps back) unlocks the door; the safe (2_6, not in src) gives the wrench
+		// the latch (a quarter turn snaps back) unlocks the door; the safe's rudder turned to its end gives the wrench
 		level.OpenCloseup(5);
 		Turn(P(5, "latch"), 90);
 		Tap(5, "door");
@@ -156,7 +159,8 @@ public class Levels2to5Tests : GameTest {
 		Assert.Equal(90, l.latch.transform.localEulerAngles.z, 1);
 		Tap(5, "door");
 		Assert.True(On(0, "closeupBtn6") && On(5, "closeupBtn6"));
-		level.CloseupAction("SafePuzzleComplete");
+		Host.Click(P(5, "closeupBtn6"));
+		Turn(P(6, "rudder"), 360);
 		Assert.False(On(5, "closeupBtn6"));
 		Tap(5, "wrench");
 
@@ -305,10 +309,10 @@ public class Levels2to5Tests : GameTest {
 		Assert.All(cctv.monitors, m => Assert.Equal(2, m.currentCam));
 	}
 
-	// --- level 4: the front door (1), the bath (2), the toilet (3), the soap maze (5), the bathroom (7) ---
+	// --- level 4: the front door (1), the bath (2), the toilet (3), the gas knobs (4), the soap maze (5), the bathroom (7) ---
 
 	void Level4() {
-		Build<Rec>(4);
+		Build<Rec4>(4);
 		var door = Closeup<Closeup4_1>(1);
 		Part<UseTarget>("door", door, "Level4Lock");
 		door.lockTarget = Part<UseTarget>("lockTarget", door, "Level4Screwdriver", false);
@@ -333,6 +337,10 @@ public class Levels2to5Tests : GameTest {
 		maze.soap = Part<Interactable>("soap", maze, "Level4Soap", false);
 		foreach (string id in new[] { "upArrow", "downArrow", "leftArrow", "rightArrow", "resetButton" }) Part<TapArea>(id, maze);
 		Fill(maze);
+		var gas = Closeup<Closeup4_4>(4);
+		gas.cnobs = new[] { 1, 2 }.Select((t, i) => { var k = Fill(Part<ConnectedRotator>("cnob" + i, gas)); k.targetState = t; return k; }).ToArray();
+		gas.cnobs[0].connections = new[] { gas.cnobs[1] };
+		Fill(gas);
 		var room = Closeup<Closeup4_7>(7);
 		Slider curtain = Part<Slider>("curtain", room);
 		curtain.endPosition = new Vector3(2, 0);
@@ -343,10 +351,12 @@ public class Levels2to5Tests : GameTest {
 		Part<UseTarget>("gasBottleTarget", room, "Level4GasBottle");
 		Part<Tappable>("shower", room);
 		room.bucketPlace = Part<UseTarget>("bucketPlace", room, "Level4Bucket2", false);
+		room.bucket2 = Part<Interactable>("bucket2", room, "Level4HotBucket", false);
 		room.exit = Part<Tappable>("exit", room, null, false);
 		Part<TapArea>("closeupBtn1", room, null, false);
+		Part<TapArea>("closeupBtn1", level.mainView.transform, null, false);
 		Fill(room);
-		foreach (GameObject g in new[] { room.gasBottle2, room.bucket }) g.SetActive(false);
+		foreach (GameObject g in new[] { room.gasBottle2, room.bucket, room.fire, room.kid, gas.fire }) g.SetActive(false);
 	}
 
 	[Fact]
@@ -358,7 +368,7 @@ public class Levels2to5Tests : GameTest {
 		level.OpenCloseup(7);
 		Host.Drag(P(7, "curtain"), new Vector3(3, 0));
 		Host.Run(1);
-		Assert.True(On(7, "closeupBtn1"));
+		Assert.True(On(7, "closeupBtn1") && On(0, "closeupBtn1"));
 		Tap(7, "snapper");
 		Tap(7, "gasBottle");
 		Use("Level4GasBottle", 7, "gasBottleTarget");
@@ -366,6 +376,15 @@ public class Levels2to5Tests : GameTest {
 		Use("Level4Bucket2", 7, "bucketPlace");
 		var room = C<Closeup4_7>(7);
 		Assert.True(room.gasBottle2.activeSelf && room.bucket.activeSelf);
+
+		// the bottle armed the gas knobs: a knob turns the next one too; lit, the fire boils the bucket
+		level.OpenCloseup(4);
+		Tap(4, "cnob0");
+		Tap(4, "cnob1");
+		Assert.True(C<Closeup4_4>(4).fire.activeSelf && room.fire.activeSelf);
+		level.OpenCloseup(7);
+		Host.Run(1);
+		Tap(7, "bucket2");
 
 		// the boot out of the toilet, the plunger in, seven pumps: the lock comes up
 		level.OpenCloseup(3);
@@ -397,19 +416,18 @@ public class Levels2to5Tests : GameTest {
 		Host.Press(Item("Level4Bathrobe1").button);
 		Host.Run(1.5f);
 		Use("Level4Bathrobe2", 2, "clean");
-		Use("Level4HotBucket", 2, "bucketTarget", true);
+		Use("Level4HotBucket", 2, "bucketTarget");
+		Assert.True(room.water.activeSelf && room.kid.activeSelf);
 
 		level.OpenCloseup(1);
 		Use("Level4Lock", 1, "door");
 		Use("Level4Screwdriver", 1, "lockTarget", true);
 		Tap(1, "exit");
-		Assert.Equal(new[] { "CurtainPulled", "BottlePlaced", "BucketFilled", "BucketPlaced", "BootRemoved", "SnapperPlaced", "SnapperRemoved",
-			"SoapPuzzleSolved", "WaterRemoved", "BathCleaned", "BathFilled", "LockPutOn", "LockScrewedIn", "DoorOpened" }, actions);
+		Assert.Equal(new[] { "CurtainPulled", "BottlePlaced", "BucketFilled", "BucketPlaced", "GasPuzzleCompleted", "BootRemoved", "SnapperPlaced",
+			"SnapperRemoved", "SoapPuzzleSolved", "WaterRemoved", "BathCleaned", "BathFilled", "LockPutOn", "LockScrewedIn", "DoorOpened" }, actions);
 
-		// no Level4 in src joins 4_1 to 4_7: told as a controller would, the bathroom door leads out
-		room.OpenDoor();
+		// the door opened, the bathroom leads out
 		level.OpenCloseup(7);
-		Host.Run(1);
 		Tap(7, "exit");
 		Assert.True(Game.levelDone);
 	}
