@@ -13,6 +13,12 @@ public class Closeup12_2 : Closeup
         instance = this;
     }
 
+    public override void Tapped(string tapId)
+    {
+        if (tapId == "lock" && Inventory.instance.GetSelectedItemType() == "Level12Lockpick")
+            level.CloseupAction("LockPicked");
+    }
+
     public override void ComponentAction(BaseComponent component, float value, string action = "")
     {
         if (component.gameObject.name == "tokens")

@@ -32,6 +32,12 @@ public class Level12 : Level {
 			case "EnableTokenHint":
 				Closeup12_2.instance.EnableTokenHint(true);
 				break;
+			case "LockPicked":
+				Inventory.instance.RemoveItemOfType("Level12Lockpick");
+				Closeup12_1.instance.OpenBox();
+				Closeup12_2.instance.OpenBox();
+				Closeup12_6.instance.OpenBox();
+				break;
 		}
 	}
 

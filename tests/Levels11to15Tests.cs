@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The puzzles of levels 11, 12 (closeup 4), 14 and 15, played in the whole game (example/Scene.cs).
+// The puzzles of levels 11, 12, 14 and 15, played in the whole game (example/Scene.cs).
 public class Levels11to15Tests : GameTest {
 	static readonly List<string> actions = new List<string>();
 	static readonly float[] columns = { -3.15f, -1.56f, 0.04f, 1.63f, 3.23f };
@@ -13,6 +13,18 @@ public class Levels11to15Tests : GameTest {
 	// levels that record what their closeups send
 	public class Rec : Level {
 		public override void CloseupAction(string action) { actions.Add(action); }
+	}
+
+	public class Rec11 : Level11 {
+		public override void CloseupAction(string action) { actions.Add(action); base.CloseupAction(action); }
+	}
+
+	public class Rec12 : Level12 {
+		public override void CloseupAction(string action) { actions.Add(action); base.CloseupAction(action); }
+	}
+
+	public class Rec14 : Level14 {
+		public override void CloseupAction(string action) { actions.Add(action); base.CloseupAction(action); }
 	}
 
 	public class Rec15 : Level15 {
@@ -131,7 +143,7 @@ public class Levels11to15Tests : GameTest {
 
 	[Fact]
 	public void Level11OpensItsExitAndIsComplete() {
-		Play<Rec>(11);
+		Play<Rec11>(11);
 		Closeup11_1 c1 = Fill(C<Closeup11_1>(1));
 		Part<Tappable>("door", c1);
 		c1.button.isEnabled = false;
@@ -139,6 +151,7 @@ public class Levels11to15Tests : GameTest {
 		Closeup11_3 c3 = Fill(C<Closeup11_3>(3));
 		c3.target.id = "Level11Ship";
 		Item(c3.mouseHead2, "Level11Mouse");
+		Item(c3.lever, "Level11Lever");
 		Closeup11_4 c4 = Fill(C<Closeup11_4>(4));
 		UseTarget mouseTarget = Target("mouseTarget", c4, "Level11Mouse");
 		Closeup11_5 c5 = C<Closeup11_5>(5);
@@ -147,7 +160,9 @@ public class Levels11to15Tests : GameTest {
 		Fill(c5);
 		c5.box.isEnabled = false;
 		Item(c5.shipPart, "Level11ShipPart");
-		Closeup11_6 c6 = Fill(C<Closeup11_6>(6));
+		Closeup11_6 c6 = C<Closeup11_6>(6);
+		c6.door = Enumerable.Range(0, 5).Select(i => Make<Transform>("door" + i, c6.transform).gameObject).ToArray();
+		Fill(c6);
 		TapArea exit = Area("closeupBtn2", c6);
 		Host.Step();
 
@@ -156,16 +171,9 @@ public class Levels11to15Tests : GameTest {
 		Host.Run(0.3f);
 		Tap(c1.button);
 		Assert.Equal(new[] { "DoorOpened" }, actions);
-		c1.ChargeButton();
-		Tap(c1.button);
-		Assert.False(c1.button.isEnabled);
+		Assert.True(c2.openedDoor.activeSelf && c6.openedDoor.activeSelf);
 
-		level.OpenCloseup(2);
-		Turn(c2, "hhv");
-		Use("Level11Lever", c2.rotatorTarget, true);
-		Tilt(c2.lever, -100, 60);
-		Assert.True(c2.isComplete);
-
+		// the mouse from the water charges the button
 		level.OpenCloseup(3);
 		Use("Level11Ship", c3.target, true);
 		Assert.True(level.inCutScene);
@@ -174,7 +182,12 @@ public class Levels11to15Tests : GameTest {
 		Take(c3.mouseHead2);
 		level.OpenCloseup(4);
 		Use("Level11Mouse", mouseTarget);
-		Assert.True(c4.mouse.activeSelf);
+		Assert.True(c4.mouse.activeSelf && c6.electricity.activeSelf);
+		level.OpenCloseup(1);
+		Tap(c1.button);
+		Assert.False(c1.button.isEnabled || c5.water.activeSelf || c6.water.activeSelf);
+		level.OpenCloseup(3);
+		Take(c3.lever);
 
 		level.OpenCloseup(5);
 		Host.Drag(c5.wood.gameObject, new Vector3(2, 0));
@@ -183,19 +196,22 @@ public class Levels11to15Tests : GameTest {
 		Host.Run(0.3f);
 		Take(c5.shipPart);
 		Assert.True(Has("Level11ShipPart"));
-		Assert.Equal(new[] { "DoorOpened", "ButtonPressed", "LeverPut", "ExitOpened", "UpdateLever", "ShipGiven", "MouseTaken", "MousePut", "BoxUnlocked", "BoxOpened" },
-			actions.Distinct());
 
 		// the exit leads to the door's closeup until it is open
 		level.OpenCloseup(6);
 		Tap(exit);
 		Assert.Same(c2, level.openCloseup);
-		level.OpenCloseup(6);
-		c6.OpenExit();
-		Assert.False(exit.isEnabled);
+		Turn(c2, "hhv");
+		Use("Level11Lever", c2.rotatorTarget);
+		Tilt(c2.lever, -100, 60);
+		Assert.True(c2.isComplete && c6.leverUsed.activeSelf && !exit.isEnabled && level.openCloseup == c6);
+		Assert.Equal(c2.lever.transform.localEulerAngles, c6.leverUsed.transform.localEulerAngles);
+		Assert.Equal(c2.rotatorVertical.transform.localEulerAngles, c6.door[4].transform.localEulerAngles);
 		Host.Run(1.5f);
 		Tap(exit);
 		Assert.True(Game.levelDone);
+		Assert.Equal(new[] { "DoorOpened", "ShipGiven", "MouseTaken", "MousePut", "ButtonPressed", "BoxUnlocked", "BoxOpened", "LeverPut", "ExitOpened", "UpdateLever" },
+			actions.Distinct());
 	}
 
 	[Fact]
@@ -221,8 +237,22 @@ public class Levels11to15Tests : GameTest {
 	// --- level 12 ---
 
 	[Fact]
-	public void FourHitsWithTheBatBreakTheGlassOverThePliers() {
-		Play<Rec>(12);
+	public void Level12BreaksTheGlassPicksTheLockAndDancesToTheExit() {
+		Play<Rec12>(12);
+		Closeup12_1 c1 = Fill(C<Closeup12_1>(1));
+		Closeup12_2 c2 = Fill(C<Closeup12_2>(2));
+		TapArea lockArea = Area("lock", c2);
+		c2.tokens.isEnabled = false;
+		Closeup12_6 c6 = C<Closeup12_6>(6);
+		c6.coinTarget = Target("tokenTarget", c6, "Level12Token");
+		c6.steps = Enumerable.Range(1, 5).Select(i => {
+			Step step = Part<Step>("step" + i, c6);
+			step.stepId = i;
+			return step;
+		}).ToArray();
+		c6.numbers = c6.arrows = Enumerable.Range(0, 8).Select(i => Make<Transform>("number" + i, c6.transform).gameObject).ToArray();
+		Area("exit", c6, false);
+		Fill(c6);
 		Closeup12_4 c = Fill(C<Closeup12_4>(4));
 		UseTarget glass = Target("glass", c, "Level12BaseballBat");
 		glass.Animation = UseTarget.AnimationType.Default;
@@ -243,7 +273,28 @@ public class Levels11to15Tests : GameTest {
 		Assert.All(c.glassParts, g => Assert.False(g.activeSelf));
 		Assert.False(Has("Level12BaseballBat") || c.target.activeSelf);
 		Take(c.pliers);
-		Assert.True(Has("Level12Pliers"));
+
+		// the lockpick, made of its elements and the pliers, opens the box of tokens; another item or none does nothing
+		level.OpenCloseup(2);
+		Use("Level12LockpickElements", lockArea, true);
+		Use("Level12Pliers", lockArea);
+		Host.Run(1);
+		Assert.True(Has("Level12Lockpick") && c6.lidClosed.activeSelf);
+		Use("Level12Lockpick", lockArea);
+		Assert.False(Has("Level12Lockpick") || lockArea.isEnabled || c1.lidClosed.activeSelf || c6.lidClosed.activeSelf);
+		Host.Run(1.5f);
+		Take(c2.tokens);
+
+		// the token starts the dance machine; the right steps open the exit
+		level.OpenCloseup(6);
+		Assert.True(c2.tokens.hasHint);
+		Use("Level12Token", c6.coinTarget);
+		Assert.True(c2.tokens.isEnabled && !c2.tokens.hasHint);
+		Host.Run(1);
+		foreach (int i in new[] { 1, 3, 5, 4, 5, 1, 3, 2 }) Tap(c6.steps[i - 1]);
+		Assert.False(c.danceMachine.activeSelf);
+		Tap(c6, "exit");
+		Assert.True(Game.levelDone);
 	}
 
 	// --- level 14 ---
@@ -253,10 +304,14 @@ public class Levels11to15Tests : GameTest {
 	Closeup14_6 c146;
 	Closeup14_7 c147;
 	Closeup14_8 c148;
+	Closeup14_9 c149;
 
 	void Level14() {
-		Play<Rec>(14);
-		c145 = Fill(C<Closeup14_5>(5));
+		Play<Rec14>(14);
+		c145 = C<Closeup14_5>(5);
+		c145.buttons = c145.flasks = colours.Select(k => Make<Transform>(k, c145.transform).gameObject).ToArray();
+		foreach (GameObject f in c145.flasks) f.SetActive(false);
+		Fill(c145);
 		Item(c145.key, "Level14Key");
 
 		c146 = C<Closeup14_6>(6);
@@ -288,6 +343,13 @@ public class Levels11to15Tests : GameTest {
 		Area("rotateLeft", c148);
 		Area("rotateRight", c148);
 		Fill(c148);
+		c149 = C<Closeup14_9>(9);
+		c149.arrows = Enumerable.Range(0, 7).Select(i => {
+			ArrowBtn a = Part<ArrowBtn>("arrow" + i, c149);
+			a.order = i;
+			a.type = i < 3 ? ArrowBtn.ArrowType.Right : ArrowBtn.ArrowType.Left;
+			return a;
+		}).ToArray();
 		Host.Step();
 	}
 
@@ -297,38 +359,8 @@ public class Levels11to15Tests : GameTest {
 		Host.Drag(c146.slider.gameObject, Vector3.Lerp(c146.slider.startPosition, c146.slider.endPosition, amount));
 	}
 
-	[Fact]
-	public void Level14FillsThePotionOpensTheShaftAndTurnsThePowerOn() {
-		Level14();
-		c145.ShowTable();
-		level.OpenCloseup(5);
-		Take(c145.key);
-
-		level.OpenCloseup(6);
-		for (int i = 0; i < 4; i++) Use("Level14Flask" + colours[i], c146.targets[i].transform, true);
-		Assert.True(c146.canSkip);
-		Amount(0, 0.84f);
-		Amount(1, 0.33f);
-		Amount(2, 0.68f);
-		Tap(c146, "handle");
-		Host.Run(0.4f);
-		Assert.True(c146.isComplete);
-		Host.Run(4.7f);
-		Take(c146.potion);
-
-		level.OpenCloseup(7);
-		Use("Level14Key", c147.transform.Find("keyTarget"));
-		Tap(c147.unlock);
-		Host.Run(1.8f);
-		Tap(c147, "on");
-		Assert.False(c147.mainScreen.activeSelf);
-		c147.ChargeComputer();
-		Host.Run(2.4f);
-		Assert.True(c147.canSkip);
-		foreach (string k in new[] { "on", "right", "down", "down", "enter", "enter" }) Tap(c147, k);
-		Assert.True(c147.isComplete);
-		Assert.Equal("-OPENED", c147.innerTexts[6].text);
-
+	// the player turns the circles until the power is on
+	void TurnThePowerOn() {
 		level.OpenCloseup(8);
 		for (int i = 0; i < 2; i++) {
 			Tap(c148, "rotateLeft");
@@ -342,8 +374,48 @@ public class Levels11to15Tests : GameTest {
 		Assert.False(c148.isComplete);
 		Tap(c148, "rotateRight");
 		Host.Run(0.5f);
-		Assert.True(c148.isComplete && Has("Level14Potion"));
-		Assert.Equal(new[] { "UpdateFlasks", "UpdateMachine", "FlaskFilled", "KeyPut", "CaseUnlocked", "ShaftOpened", "PowerTurnedOn" }, actions.Distinct());
+		Assert.True(c148.isComplete);
+	}
+
+	[Fact]
+	public void Level14FillsThePotionOpensTheShaftAndTurnsThePowerOn() {
+		Level14();
+		// the arrows in the shaft swapped over open the table
+		level.OpenCloseup(9);
+		foreach (int slot in new[] { 2, 4, 5, 3, 1, 0, 2, 4, 6, 5, 3, 1, 2, 4, 3 }) {
+			Tap(c149.arrows.First(a => a.order == slot && a != c149.arrows[3]));
+			Host.Run(0.3f);
+		}
+		Assert.Same(c145, level.openCloseup);
+		Take(c145.key);
+
+		level.OpenCloseup(6);
+		for (int i = 0; i < 4; i++) Use("Level14Flask" + colours[i], c146.targets[i].transform, true);
+		Assert.True(c146.canSkip && c145.flasks.All(f => f.activeSelf));
+		Amount(0, 0.84f);
+		Amount(1, 0.33f);
+		Amount(2, 0.68f);
+		Assert.Equal(new[] { false, false, true, false }, c145.buttons.Select(b => b.activeSelf));
+		Tap(c146, "handle");
+		Host.Run(0.4f);
+		Assert.True(c146.isComplete && c145.filledFlask.activeSelf);
+		Host.Run(4.7f);
+		Take(c146.potion);
+
+		level.OpenCloseup(7);
+		Use("Level14Key", c147.transform.Find("keyTarget"));
+		Tap(c147.unlock);
+		Host.Run(1.8f);
+		Tap(c147, "on");
+		Assert.False(c147.mainScreen.activeSelf);
+		TurnThePowerOn();
+		Host.Run(2.4f);
+		level.OpenCloseup(7);
+		Assert.True(c147.canSkip);
+		foreach (string k in new[] { "on", "right", "down", "down", "enter", "enter" }) Tap(c147, k);
+		Assert.True(c147.isComplete && Has("Level14Potion") && c145.pcDoor.activeSelf && !c145.shaftdoor.activeSelf);
+		Assert.Equal("-OPENED", c147.innerTexts[6].text);
+		Assert.Equal(new[] { "ShaftPuzzleSolved", "UpdateFlasks", "UpdateMachine", "FlaskFilled", "KeyPut", "CaseUnlocked", "PowerTurnedOn", "ShaftOpened" }, actions.Distinct());
 	}
 
 	[Fact]
@@ -363,9 +435,9 @@ public class Levels11to15Tests : GameTest {
 		Host.Run(0.4f);
 		Assert.True(c146.isComplete);
 
+		TurnThePowerOn();
 		// Enter on another item opens it but does nothing; its Back returns to the menu
 		level.OpenCloseup(7);
-		c147.ChargeComputer();
 		Use("Level14Key", c147.transform.Find("keyTarget"), true);
 		Tap(c147.unlock);
 		Host.Run(2.4f);

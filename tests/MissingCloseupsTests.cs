@@ -299,7 +299,6 @@ public class MissingCloseupsTests : GameTest {
 		scene = new LevelScene(typeof(Level12), 12);
 		Closeup12_1 arcade = Fill(scene.Closeup<Closeup12_1>(1));
 		arcade.gamer.poses = new[] { Child("pose0", arcade), Child("pose1", arcade) };
-		Closeup12_2 box = Fill(scene.Closeup<Closeup12_2>(2));
 		Closeup12_3 c = Fill(scene.Closeup<Closeup12_3>(3));
 		Closeup12_6 board = Fill(scene.Closeup<Closeup12_6>(6));
 		c.points = Enumerable.Range(1, 20).ToArray();
@@ -345,13 +344,6 @@ public class MissingCloseupsTests : GameTest {
 		Assert.True(c.hint.isEnabled);
 		Host.Click(c.hint.gameObject);
 		Assert.True(board.coinTarget.hasHint);
-
-		box.tokens.Enable(false);
-		scene.level.CloseupAction("EnableTokenHint");
-		Assert.True(box.tokens.hasHint);
-		scene.level.CloseupAction("TokenUsed");
-		Assert.True(box.tokens.isEnabled);
-		Assert.False(box.tokens.hasHint);
 
 		// the arcade won: the gamer's closeup opens to tell the combo, and the darts may be skipped
 		scene.level.CloseupAction("ArcadePuzzleComplete");
