@@ -254,6 +254,25 @@ public class ShellTests : GameTest {
 	}
 
 	[Fact]
+	public void PlayChangesOnlyTheCopyOfTheLevelSoAReplayStartsAsTheSceneHoldsIt() {
+		Start();
+		Level scene = main.game.levels[14].GetComponent<Level>();
+		Closeup15_6 drone = Make<Closeup15_6>("Closeup15_6", scene.transform);
+		drone.gameObject.SetActive(false);
+		drone.lever = Make<Slider>("lever", drone.transform);
+		drone.lever.snapPositions = new float[] { 0, 0 };
+		scene.closeupControllers = new Closeup[] { null, null, null, null, null, null, drone };
+		main.GotoGame(15);
+		Host.Step();
+		// what Level15 calls once the coordinates, the pipe and the engine are done: the lever may go up
+		Closeup15_6.instance.CoordinatesLocked();
+		Closeup15_6.instance.PipeFixed();
+		Closeup15_6.instance.EngineStarted();
+		Assert.Equal(1, Closeup15_6.instance.lever.snapPositions[1]);
+		Assert.Equal(0, drone.lever.snapPositions[1]);
+	}
+
+	[Fact]
 	public void TheLastLevelEndsWithTheOutroThenMoreGames() {
 		Start(14);
 		Model.PurchaseComplete(Model.LEVEL_PACK_3);
