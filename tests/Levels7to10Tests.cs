@@ -7,14 +7,17 @@ public class Levels7to10Tests : GameTest {
 	static readonly List<string> actions = new List<string>();
 	LevelScene scene;
 
-	// A level that records its closeups' actions (levels 7, 9 and 10 have no controller).
+	// A level that records its closeups' actions, and controllers of levels 7, 9 and 10 that record them too.
 	public class RecLevel : Level {
 		public override void CloseupAction(string action) { actions.Add(action); }
 	}
+	public class Rec7 : Level7 { public override void CloseupAction(string action) { actions.Add(action); base.CloseupAction(action); } }
+	public class Rec9 : Level9 { public override void CloseupAction(string action) { actions.Add(action); base.CloseupAction(action); } }
+	public class Rec10 : Level10 { public override void CloseupAction(string action) { actions.Add(action); base.CloseupAction(action); } }
 
 	public Levels7to10Tests() { actions.Clear(); }
 
-	void Level(int id) { scene = new LevelScene(typeof(RecLevel), id); }
+	void Level(int id, System.Type type = null) { scene = new LevelScene(type ?? typeof(RecLevel), id); }
 
 	T Part<T>(string name, Component closeup, float x = 0, float y = 0) where T : Component {
 		return scene.Add<T>(name, closeup, new Vector3(x, y));
@@ -69,7 +72,13 @@ public class Levels7to10Tests : GameTest {
 
 	[Fact]
 	public void Level7RobotGetsItsHeartAndArmAndThePcAndLaserStart() {
-		Level(7);
+		Level(7, typeof(Rec7));
+		var powerCode = scene.Closeup<Closeup7_3>(3);
+		powerCode.powerNums = Enumerable.Range(0, 5).Select(i => {
+			PowerNumber n = Fill(Part<PowerNumber>("number", powerCode, i));
+			n.id = i;
+			return n;
+		}).ToArray();
 		var desk = scene.Closeup<Closeup7_7>(7);
 		Tappable paper = Part<Tappable>("paper", desk);
 		Fill(desk);
@@ -130,6 +139,12 @@ public class Levels7to10Tests : GameTest {
 		Assert.True(pc.disc.activeSelf);
 		Host.Press(scene.back);
 
+		// the power code in, the laser's button shows the hint
+		Open(3);
+		for (int i = 0; i < 5; i++) for (int k = 0; k < "16325"[i] - '0'; k++) Host.Click(powerCode.powerNums[i].gameObject);
+		Host.Press(scene.back);
+		Assert.True(laser.button.hasHint);
+
 		Open(11);
 		Host.Click(laser.button.gameObject);
 		Host.Run(0.5f);
@@ -155,14 +170,14 @@ public class Levels7to10Tests : GameTest {
 		Host.Click(chips.gameObject);
 		Use("Level7Heart", robot.heartTarget);
 		Use("Level7RobotArm", armTarget);
-		Assert.True(robot.heart.activeSelf && robot.arm.activeSelf);
-		// both placed, the level has the robot finish its task
-		robot.TaskComplete();
+		// both placed, the robot finishes its task in a cut scene
+		Assert.True(scene.level.inCutScene && robot.arm.GetComponent<Animator>().enabled);
 		Host.Run(1.5f);
 		Take(robot.puzzlePiece);
 		Assert.Equal(2, robot.robot.state);
 		Assert.Equal(new[] { "Level7PuzzlePiece", null }, new[] { 0, 1 }.Select(i => scene.Item(i)?.type));
 
+		Assert.Equal(18, actions.RemoveAll(a => a == "UpdateButtonState"));
 		Assert.Equal(new[] { "MovePaper", "MovePaper", "CarpetUnfolded", "UpdateUnicornPosition", "DiscPutIn", "powerButtonPressed",
 			"LaserActivated", "openerPutOn", "bearHeartRemoved", "UpdateOpener", "bottleRemoved", "chipsRemoved", "heartPlaced", "armPlaced" }, actions);
 	}
@@ -221,7 +236,11 @@ public class Levels7to10Tests : GameTest {
 
 	[Fact]
 	public void Level9TubeFilledAndPouredKeysFoundDoorAndEnginePuzzlesSolved() {
-		Level(9);
+		Level(9, typeof(Rec9));
+		var crates = Fill(scene.Closeup<Closeup9_4>(4));
+		crates.openCap.SetActive(false);
+		var bagView = Fill(scene.Closeup<Closeup9_7>(7));
+		bagView.keys.SetActive(false);
 		var barrel = scene.Closeup<Closeup9_5>(5);
 		UseTarget hoseTarget = Target("barrelPosition", barrel, "Level9Hose");
 		barrel.fullTube = Off(Item("tubeFull", barrel, "Level9FullTube", 2));
@@ -252,11 +271,13 @@ public class Levels7to10Tests : GameTest {
 		Open(3);
 		Use("Level9FullTube", tank.tubeTarget);
 		Host.Click(cap.gameObject);
+		Assert.True(crates.openCap.activeSelf);
 		Use("Level9FullTube", tank.tubeTarget);
 		Host.Run(1.5f);
 		Assert.True(tank.gasLeak.isPlaying);
 		Assert.Equal("Level9FullTube", scene.Item(0).type);
 		Use(Found("Level9Tape"), tapeTarget);
+		Assert.False(crates.liquid.activeSelf);
 		Use("Level9FullTube", tank.tubeTarget);
 		Assert.Null(scene.Item(0));
 		Assert.False(tank.tubeTarget.isEnabled);
@@ -267,6 +288,7 @@ public class Levels7to10Tests : GameTest {
 		Host.Run(1);
 		Take(bag.keys);
 		Assert.False(toBag.isEnabled);
+		Assert.True(bagView.keys.activeSelf);
 		Host.Press(scene.back);
 
 		// a tile tapped twice stays the only one selected; the next one swaps with it
@@ -281,6 +303,7 @@ public class Levels7to10Tests : GameTest {
 		foreach (Tappable key in door.keyTapAreas) Host.Click(key.gameObject);
 		Assert.All(door.keysRotated, k => Assert.True(k.activeSelf));
 		Host.Run(1.5f);
+		Assert.False(barrel.door1.activeSelf);
 		Host.Press(scene.back);
 
 		// the rotator brings each pipe to its place, where the first one still has to be turned
@@ -408,7 +431,10 @@ public class Levels7to10Tests : GameTest {
 
 	[Fact]
 	public void Level10ProjectorColumnDrawerAndStage() {
-		Level(10);
+		Level(10, typeof(Rec10));
+		var balcony = Fill(scene.Closeup<Closeup10_2>(2));
+		Off(balcony.egg);
+		TapArea mainToNumbers = Off(scene.Area("closeupBtn8"));
 		var button = scene.Closeup<Closeup10_5>(5);
 		Tappable push = Part<Tappable>("push", button);
 		Fill(button).buttonPushed.SetActive(false);
@@ -416,6 +442,7 @@ public class Levels7to10Tests : GameTest {
 		Tappable columnDoor = Part<Tappable>("open", column);
 		TapArea toNumbers = Off(scene.Area("closeupBtn8", column));
 		Fill(column).columnDoor.SetActive(false);
+		foreach (GameObject g in new[] { column.projector, column.drawerOpen, column.puzzleActive }) g.SetActive(false);
 		Closeup10_8 numbers = Numbers();
 		var drawer = scene.Closeup<Closeup10_4>(4);
 		Tappable handle = Part<Tappable>("open", drawer);
@@ -430,11 +457,13 @@ public class Levels7to10Tests : GameTest {
 		UseTarget meat = Target("singerTargetMeat", stage, "Level10Meat", 5), glass = Target("singerTargetEgg", stage, "Level10GlassStirred", 5);
 		(stage.singerTargetMeat, stage.singerTargetEgg) = (meat.gameObject, glass.gameObject);
 		Fill(stage).woman.poses = Objects("pose", stage, 3);
+		stage.sackRope.AddComponent<Animator>();
+		stage.projector.SetActive(false);
 		scene.Start();
 
 		Open(5);
 		Host.Click(push.gameObject);
-		Assert.True(button.buttonPushed.activeSelf);
+		Assert.True(button.buttonPushed.activeSelf && stage.projector.activeSelf && column.projector.activeSelf);
 		Host.Press(scene.back);
 
 		// the column opens on the numbers puzzle
@@ -442,20 +471,25 @@ public class Levels7to10Tests : GameTest {
 		Host.Click(toNumbers.gameObject);
 		Assert.Null(scene.level.openCloseup as Closeup10_8);
 		Host.Click(columnDoor.gameObject);
+		Assert.True(mainToNumbers.isEnabled);
 		Host.Run(1);
 		Host.Click(toNumbers.gameObject);
 		Assert.Same(numbers, scene.level.openCloseup);
+		Use(Found("Level10Element"), numbers.GetComponentInChildren<UseTarget>());
+		Assert.True(column.puzzleActive.activeSelf);
 		Host.Press(scene.back);
 		Host.Press(scene.back);
 
 		Open(4);
 		Host.Click(handle.gameObject);
 		Take(drawer.scissors);
+		Assert.True(column.drawerOpen.activeSelf);
 		Host.Press(scene.back);
 
 		// the rope cut, the curtain drawn and opened again; the singer fed, then given her drink
 		Open(1);
 		Use("Level10Scissors", rope);
+		Assert.True(balcony.egg.isEnabled && !stage.rope.activeSelf);
 		Host.Drag(stage.curtain.gameObject, new Vector3(3, 2));
 		Host.Drag(stage.curtain.gameObject, new Vector3(0, 2));
 		stage.ChangeTarget("Level10Meat");
@@ -465,7 +499,7 @@ public class Levels7to10Tests : GameTest {
 		Use(Found("Level10GlassStirred"), glass);
 		Assert.Equal(1, stage.woman.state);
 
-		Assert.Equal(new[] { "TurnOnProjector", "ColumnDoorOpened", "DrawerOpened", "CurtainOpened", "RopeCut",
+		Assert.Equal(new[] { "TurnOnProjector", "ColumnDoorOpened", "PuzzleActivated", "DrawerOpened", "CurtainOpened", "RopeCut",
 			"CurtainClosed", "CurtainOpened", "SetHappyState", "SetSingingState" }, actions);
 	}
 
@@ -529,7 +563,10 @@ public class Levels7to10Tests : GameTest {
 
 	[Fact]
 	public void JewelryBoxMarblesMoveByTapsAndATurnUntilSolvedAndResetSetsThemBack() {
-		Level(10);
+		Level(10, typeof(Rec10));
+		var drawer = Fill(scene.Closeup<Closeup10_4>(4));
+		Off(drawer.spoon);
+		var column = Fill(scene.Closeup<Closeup10_3>(3));
 		var c = scene.Closeup<Closeup10_7>(7);
 		c.resetButton = Part<Tappable>("reset", c, 5);
 		c.emptyPad = c.currentEmptySlot = Make<MarbleSlot>("pad", c.transform);
@@ -580,5 +617,8 @@ public class Levels7to10Tests : GameTest {
 		Assert.All(slots.SelectMany(s => s), s => Assert.True(s.correct));
 		Assert.False(c.resetButton.isEnabled || c.rotators.Any(r => r.enabled));
 		Assert.Equal(new[] { "JewelryPuzzleSolved" }, actions);
+		// the box opens in the drawer, where the spoon can be taken
+		Assert.Same(drawer, scene.level.openCloseup);
+		Assert.True(drawer.spoon.isEnabled && !column.puzzle.activeSelf);
 	}
 }
