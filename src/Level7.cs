@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class Level7 : Level {
 	bool heartPlaced;
 	bool armPlaced;

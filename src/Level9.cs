@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class Level9 : Level {
 
 	public override void InitLevel() {
