@@ -20,6 +20,17 @@ public abstract class GameTest : IDisposable {
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 0, -10);
 		new GameObject("EventSystem", typeof(EventSystem));
+		// the promo host is this machine, where nothing answers: the web config fails and the shipped one is used
+		typeof(Promo).GetField("BASE_URL", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "http://127.0.0.1:1/");
+	}
+
+	// frames run until the promo config has been tried and the shipped one is in
+	protected static void WaitForPromo() {
+		for (int i = 0; i < 300 && !Promo.imagesLoaded; i++) {
+			System.Threading.Thread.Sleep(10);
+			Host.Step();
+		}
+		Assert.True(Promo.imagesLoaded);
 	}
 
 	public virtual void Dispose() {

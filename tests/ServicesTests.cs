@@ -202,12 +202,7 @@ public class ServicesTests : GameTest {
 	public void ThePromoConfigFillsTheMoreGamesListAndAGameOpensItsStorePage() {
 		Promo.imagesLoaded = false;
 		StartGame();
-		// the web config is asked for over the network and can't be had: wait for the answer
-		for (int i = 0; i < 300 && !Promo.imagesLoaded; i++) {
-			System.Threading.Thread.Sleep(50);
-			Host.Step();
-		}
-		Assert.True(Promo.imagesLoaded);
+		WaitForPromo();
 		Assert.Equal(new[] { "Stranger Cases 2", "Mystery Manor Escape", "Detective Files" }, main.promo.games.Select(g => g.name));
 		Assert.Equal("Stranger Cases 2", Promo.fullscreenGame.name);
 		Assert.All(main.promo.games, g => Assert.Same(main.promo.defaultImage, g.sprite));

@@ -208,6 +208,7 @@ public class ShellTests : GameTest {
 		Host.Run(0.5f);
 		Assert.False(exit.shown || exit.gameObject.activeSelf);
 
+		WaitForPromo();
 		PromoPopup promo = main.levelSelect.promoPopup;
 		Press(main.levelSelect.moreGamesButton);
 		Assert.True(promo.shown && promo.gameObject.activeSelf);
