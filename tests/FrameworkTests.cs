@@ -100,15 +100,21 @@ public class FrameworkTests : GameTest {
 		Assert.True(tree.branchTarget.isEnabled);
 	}
 
+	// level 1's shed, its cover a slider that snaps open
+	static Closeup1_2 Shed(LevelScene scene) {
+		var shed = scene.Closeup<Closeup1_2>(2);
+		shed.cover = scene.Add<Slider>("cover", shed);
+		shed.cover.endPosition = new Vector3(3, 0, 0);
+		shed.cover.maxValue = 1;
+		shed.cover.snap = true;
+		shed.cover.snapPositions = new float[] { 0, 1 };
+		return shed;
+	}
+
 	[Fact]
 	public void CoverSliderSnapsThenItemsDragWithinTheirBounds() {
 		var scene = new LevelScene();
-		var closeup = scene.Closeup<Closeup1_2>(2);
-		closeup.cover = scene.Add<Slider>("cover", closeup);
-		closeup.cover.endPosition = new Vector3(3, 0, 0);
-		closeup.cover.maxValue = 1;
-		closeup.cover.snap = true;
-		closeup.cover.snapPositions = new float[] { 0, 1 };
+		var closeup = Shed(scene);
 		Draggable item = scene.Add<Draggable>("item", closeup);
 		item.minX = -1;
 		item.maxX = 2;
@@ -139,12 +145,7 @@ public class FrameworkTests : GameTest {
 	[Fact]
 	public void Level1CoverOffOpensTheBucketAndTheFedDogTheWayOn() {
 		var scene = new LevelScene(typeof(Level1));
-		var shed = scene.Closeup<Closeup1_2>(2);
-		shed.cover = scene.Add<Slider>("cover", shed);
-		shed.cover.endPosition = new Vector3(3, 0, 0);
-		shed.cover.maxValue = 1;
-		shed.cover.snap = true;
-		shed.cover.snapPositions = new float[] { 0, 1 };
+		var shed = Shed(scene);
 		shed.items = new Draggable[0];
 		var bucket = Fill(scene.Closeup<Closeup1_5>(5));
 		var yard = Fill(scene.Closeup<Closeup1_7>(7));
