@@ -11,7 +11,7 @@ public class Closeup2_6 : Closeup {
 	}
 
 	public override void ComponentAction (BaseComponent component, float value, string action = "") {
-		if (component.gameObject.name == "rudder" && action == "release" && value <= rudder.minAngle) {
+		if (component.gameObject.name == "rudder" && action == "release" && value <= rudder.minAngle + 1f) {
 			UnlockSafe ();
 		}
 	}

@@ -160,7 +160,8 @@ public class Levels2to5Tests : GameTest {
 		Tap(5, "door");
 		Assert.True(On(0, "closeupBtn6") && On(5, "closeupBtn6"));
 		Host.Click(P(5, "closeupBtn6"));
-		Turn(P(6, "rudder"), 360);
+		Turn(P(6, "rudder"), 220);
+		Turn(P(6, "rudder"), 140);
 		Assert.False(On(5, "closeupBtn6"));
 		Tap(5, "wrench");
 

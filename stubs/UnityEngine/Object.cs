@@ -266,7 +266,7 @@ namespace UnityEngine
 					else if (value is Array array)
 					{
 						Array copy = (Array)array.Clone();
-						for (int i = 0; i < copy.Length; i++)
+						for (int i = 0; copy.Rank == 1 && i < copy.Length; i++)
 							if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object m)) copy.SetValue(m, i);
 						f.SetValue(c, copy);
 					}
