@@ -4,6 +4,19 @@ public class Level11 : Level {
 
 	public override void InitLevel() {
 		levelId = 11;
+		EventManager.OnInventoryEvent += HandleInventoryEvent;
+	}
+
+	void OnDestroy() {
+		EventManager.OnInventoryEvent -= HandleInventoryEvent;
+	}
+
+	void HandleInventoryEvent(EventManager.InventoryEventType type, InventoryItem item) {
+		if (type == EventManager.InventoryEventType.Select) {
+			Closeup11_3.instance.EnableTarget(item.type == "Level11Ship");
+		} else if (type == EventManager.InventoryEventType.Deselect) {
+			Closeup11_3.instance.EnableTarget(false);
+		}
 	}
 
 	public override void CloseupAction(string action) {
@@ -27,6 +40,8 @@ public class Level11 : Level {
 			case "UpdateLever":
 				Closeup11_2 board = Closeup11_2.instance;
 				Closeup11_6.instance.UpdateDoor(board.lever.currentAngle, board.rotatorHorizontal.transform.localEulerAngles.z, board.rotatorVertical.transform.localEulerAngles.z);
+				Closeup11_1.instance.UpdateDoor(board.rotatorHorizontal.transform.localEulerAngles.z);
+				Closeup11_6.instance.ShowHole(board.holeFound);
 				break;
 			case "MousePut":
 				Closeup11_1.instance.ChargeButton();

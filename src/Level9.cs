@@ -11,6 +11,9 @@ public class Level9 : Level {
 			case "OpenCap":
 				Closeup9_4.instance.OpenCap(true);
 				break;
+			case "GasPoured":
+				Closeup9_4.instance.OpenCap(false);
+				break;
 			case "TapePut":
 				Closeup9_4.instance.PutTape();
 				break;

@@ -99,10 +99,15 @@ public class Levels11to15Tests : GameTest {
 		Host.Run(1.5f);
 	}
 
-	// the player selects the item (given here if no closeup hands it out) and uses it on the target
-	static void Use(string item, Component target, bool given = false) {
+	// the player selects the item (given here if no closeup hands it out), or puts it back
+	static void Select(string item, bool given = false) {
 		if (given) Inventory.instance.CollectItem(item, Vector2.zero, true);
 		Host.Press(Inventory.instance.items[Inventory.instance.GetSlotPositionOfType(item)].GetComponent<InventoryItem>().button);
+	}
+
+	// ... and uses it on the target
+	static void Use(string item, Component target, bool given = false) {
+		if (Inventory.instance.GetSelectedItemType() != item) Select(item, given);
 		Tap(target);
 		Host.Run(0.5f);
 	}
@@ -150,6 +155,7 @@ public class Levels11to15Tests : GameTest {
 		Closeup11_2 c2 = Board();
 		Closeup11_3 c3 = Fill(C<Closeup11_3>(3));
 		c3.target.id = "Level11Ship";
+		c3.target.gameObject.SetActive(false);
 		Item(c3.mouseHead2, "Level11Mouse");
 		Item(c3.lever, "Level11Lever");
 		Closeup11_4 c4 = Fill(C<Closeup11_4>(4));
@@ -175,7 +181,11 @@ public class Levels11to15Tests : GameTest {
 
 		// the mouse from the water charges the button
 		level.OpenCloseup(3);
-		Use("Level11Ship", c3.target, true);
+		Select("Level11Ship", true);
+		Assert.False(c3.character.isEnabled);
+		Select("Level11Ship");
+		Assert.True(c3.character.isEnabled && !c3.target.gameObject.activeSelf);
+		Use("Level11Ship", c3.target);
 		Assert.True(level.inCutScene);
 		Host.Run(2.7f);
 		Assert.False(level.inCutScene);
@@ -207,6 +217,8 @@ public class Levels11to15Tests : GameTest {
 		Assert.True(c2.isComplete && c6.leverUsed.activeSelf && !exit.isEnabled && level.openCloseup == c6);
 		Assert.Equal(c2.lever.transform.localEulerAngles, c6.leverUsed.transform.localEulerAngles);
 		Assert.Equal(c2.rotatorVertical.transform.localEulerAngles, c6.door[4].transform.localEulerAngles);
+		Assert.Equal(c2.rotatorHorizontal.transform.localEulerAngles, c1.rotator.transform.localEulerAngles);
+		Assert.False(c6.doorExitHole.activeSelf);
 		Host.Run(1.5f);
 		Tap(exit);
 		Assert.True(Game.levelDone);
@@ -390,7 +402,11 @@ public class Levels11to15Tests : GameTest {
 		Take(c145.key);
 
 		level.OpenCloseup(6);
-		for (int i = 0; i < 4; i++) Use("Level14Flask" + colours[i], c146.targets[i].transform, true);
+		for (int i = 0; i < 4; i++) {
+			Select("Level14Flask" + colours[i], true);
+			Assert.Equal(new[] { c146.targets[i] }, c146.targets.Where(t => t.transform.localPosition.z < 0));
+			Use("Level14Flask" + colours[i], c146.targets[i].transform);
+		}
 		Assert.True(c146.canSkip && c145.flasks.All(f => f.activeSelf));
 		Amount(0, 0.84f);
 		Amount(1, 0.33f);

@@ -280,7 +280,7 @@ public class Levels7to10Tests : GameTest {
 		Assert.False(crates.liquid.activeSelf);
 		Use("Level9FullTube", tank.tubeTarget);
 		Assert.Null(scene.Item(0));
-		Assert.False(tank.tubeTarget.isEnabled);
+		Assert.False(tank.tubeTarget.isEnabled || crates.openCap.activeSelf);
 		Host.Press(scene.back);
 
 		TapArea toBag = Open(8);
@@ -456,6 +456,8 @@ public class Levels7to10Tests : GameTest {
 		(stage.curtain.startPosition, stage.curtain.endPosition) = (new Vector3(0, 2), new Vector3(3, 2));
 		UseTarget meat = Target("singerTargetMeat", stage, "Level10Meat", 5), glass = Target("singerTargetEgg", stage, "Level10GlassStirred", 5);
 		(stage.singerTargetMeat, stage.singerTargetEgg) = (meat.gameObject, glass.gameObject);
+		meat.gameObject.SetActive(false); // both targets off until an item is picked up
+		glass.gameObject.SetActive(false);
 		Fill(stage).woman.poses = Objects("pose", stage, 3);
 		stage.sackRope.AddComponent<Animator>();
 		stage.projector.SetActive(false);
@@ -492,12 +494,17 @@ public class Levels7to10Tests : GameTest {
 		Assert.True(balcony.egg.isEnabled && !stage.rope.activeSelf);
 		Host.Drag(stage.curtain.gameObject, new Vector3(3, 2));
 		Host.Drag(stage.curtain.gameObject, new Vector3(0, 2));
-		stage.ChangeTarget("Level10Meat");
-		Assert.False(glass.gameObject.activeSelf);
+		// each target is on only while its item is in hand
 		Use(Found("Level10Meat"), meat);
-		stage.ChangeTarget("Level10GlassStirred");
+		Assert.False(meat.gameObject.activeSelf || glass.gameObject.activeSelf);
 		Use(Found("Level10GlassStirred"), glass);
 		Assert.Equal(1, stage.woman.state);
+
+		// the level gone, an item picked up reaches none of its closeups
+		Object.Destroy(scene.level.gameObject);
+		Host.Step();
+		Host.Press(scene.Item(Inventory.instance.GetSlotPositionOfType(Found("Level10Meat"))).button);
+		Assert.False(meat.gameObject.activeSelf);
 
 		Assert.Equal(new[] { "TurnOnProjector", "ColumnDoorOpened", "PuzzleActivated", "DrawerOpened", "CurtainOpened", "RopeCut",
 			"CurtainClosed", "CurtainOpened", "SetHappyState", "SetSingingState" }, actions);
