@@ -36,6 +36,20 @@ public class Level : MonoBehaviour {
 			closeup.gameObject.SetActive(false);
 		}
 		InitLevel();
+		EventManager.OnInventoryEvent += InventoryEvent;
+	}
+
+	void OnDestroy() {
+		EventManager.OnInventoryEvent -= InventoryEvent;
+	}
+
+	// the inventory's picks reach the level while it stands
+	void InventoryEvent(EventManager.InventoryEventType type, InventoryItem item) {
+		if (type == EventManager.InventoryEventType.Select) {
+			ItemSelected(item.type);
+		} else if (type == EventManager.InventoryEventType.Deselect) {
+			ItemSelected("");
+		}
 	}
 
 	void Update() {
@@ -52,6 +66,9 @@ public class Level : MonoBehaviour {
 	public virtual void CloseupAction(string action) { }
 
 	public virtual void Tapped(string tapId) { }
+
+	// the item in hand has changed: its type, or "" once it is put back
+	public virtual void ItemSelected(string itemType) { }
 
 	// the player touched a component: the hint that pointed at it is done
 	public void HintEvent(BaseComponent component) {

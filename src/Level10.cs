@@ -4,19 +4,10 @@ public class Level10 : Level {
 
 	public override void InitLevel() {
 		levelId = 10;
-		EventManager.OnInventoryEvent += HandleInventoryEvent;
 	}
 
-	void OnDestroy() {
-		EventManager.OnInventoryEvent -= HandleInventoryEvent;
-	}
-
-	void HandleInventoryEvent(EventManager.InventoryEventType type, InventoryItem item) {
-		if (type == EventManager.InventoryEventType.Select) {
-			Closeup10_1.instance.ChangeTarget(item.type);
-		} else if (type == EventManager.InventoryEventType.Deselect) {
-			Closeup10_1.instance.ChangeTarget("");
-		}
+	public override void ItemSelected(string itemType) {
+		Closeup10_1.instance.ChangeTarget(itemType);
 	}
 
 	public override void CloseupAction(string action) {

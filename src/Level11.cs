@@ -4,19 +4,10 @@ public class Level11 : Level {
 
 	public override void InitLevel() {
 		levelId = 11;
-		EventManager.OnInventoryEvent += HandleInventoryEvent;
 	}
 
-	void OnDestroy() {
-		EventManager.OnInventoryEvent -= HandleInventoryEvent;
-	}
-
-	void HandleInventoryEvent(EventManager.InventoryEventType type, InventoryItem item) {
-		if (type == EventManager.InventoryEventType.Select) {
-			Closeup11_3.instance.EnableTarget(item.type == "Level11Ship");
-		} else if (type == EventManager.InventoryEventType.Deselect) {
-			Closeup11_3.instance.EnableTarget(false);
-		}
+	public override void ItemSelected(string itemType) {
+		Closeup11_3.instance.EnableTarget(itemType == "Level11Ship");
 	}
 
 	public override void CloseupAction(string action) {

@@ -4,19 +4,10 @@ public class Level14 : Level {
 
 	public override void InitLevel() {
 		levelId = 14;
-		EventManager.OnInventoryEvent += HandleInventoryEvent;
 	}
 
-	void OnDestroy() {
-		EventManager.OnInventoryEvent -= HandleInventoryEvent;
-	}
-
-	void HandleInventoryEvent(EventManager.InventoryEventType type, InventoryItem item) {
-		if (type == EventManager.InventoryEventType.Select) {
-			Closeup14_6.instance.ChangeTarget(item.type);
-		} else if (type == EventManager.InventoryEventType.Deselect) {
-			Closeup14_6.instance.ChangeTarget("");
-		}
+	public override void ItemSelected(string itemType) {
+		Closeup14_6.instance.ChangeTarget(itemType);
 	}
 
 	public override void CloseupAction(string action) {
