@@ -52,7 +52,7 @@ public class Closeup10_8 : Closeup {
 		bool correct = true;
 		for(int i=0; i<4; i++){
 			if(blocks[i].tile.x == i && blocks[i].tile.y == 0){
-				if((int)(blocks[i].gameObject.transform.rotation.eulerAngles.z) == 0){
+				if(Mathf.RoundToInt(blocks[i].gameObject.transform.rotation.eulerAngles.z) % 360 == 0){
 					blocks[i].ChangeState(true);
 					continue;
 				}

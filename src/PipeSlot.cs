@@ -9,7 +9,7 @@ public class PipeSlot : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		pipe.rotation =  (int)pipe.transform.localRotation.eulerAngles.z;
+		pipe.rotation =  Mathf.RoundToInt(pipe.transform.localRotation.eulerAngles.z) % 360;
 
 		transform.localPosition = pipe.transform.localPosition;
 		PutPipeInSlot (pipe);

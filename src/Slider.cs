@@ -221,6 +221,8 @@ public class Slider : BaseComponent {
 	public void ResetPosition(){
 		dragging = false;
 		transform.position = startPosition;
+		targetPosition = startPosition;
+		progress = 0f;
 		value = 0.0f;
 	}
 

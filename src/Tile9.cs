@@ -6,8 +6,8 @@ public class Tile9 : MonoBehaviour
     public int rotation;
 
     // Use this for initialization
-    void Start()
+    void Awake()
     {
-        rotation = (int)transform.localRotation.eulerAngles.z;
+        rotation = Mathf.RoundToInt(transform.localRotation.eulerAngles.z) % 360;
     }
 }

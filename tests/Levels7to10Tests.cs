@@ -184,25 +184,26 @@ public class Levels7to10Tests : GameTest {
 
 	// --- Level 9 ---
 
-	// The door (closeup 6): slots 0 and 1 take tiles of type 0 turned 90 and 0 degrees, which start swapped;
-	// tiles[i] is the tile of slot i.
+	// The door (closeup 6): slots 0, 1 and 2 take tiles of type 0 turned 90, 0 and 180 degrees; the first two start swapped,
+	// the third in place a hair short of 180; tiles[i] is the tile of slot i. The slots start before their tiles.
 	Closeup9_6 Door() {
 		var c = scene.Closeup<Closeup9_6>(6);
+		c.Slots = Enumerable.Range(0, 4).Select(i => Part<Tile9Slot>("slot", c)).ToArray();
 		Tile9 Tile(int type, float angle, float x) {
-			Tile9 t = Make<SpriteRenderer>("tile", c.transform).gameObject.AddComponent<Tile9>();
-			t.type = type;
-			t.transform.localPosition = new Vector3(x, 0);
-			t.transform.localEulerAngles = new Vector3(0, 0, angle);
-			return t;
+			Transform t = Make<SpriteRenderer>("tile", c.transform).transform;
+			t.localPosition = new Vector3(x, 0);
+			t.localEulerAngles = new Vector3(0, 0, angle);
+			Tile9 tile = t.gameObject.AddComponent<Tile9>();
+			tile.type = type;
+			return tile;
 		}
-		c.tiles = new[] { Tile(0, 90, 1), Tile(0, 0, 0), Tile(1, 0, 2), Tile(1, 0, 3) };
-		c.Slots = new[] { 1, 0, 2, 3 }.Select((t, i) => {
-			Tile9Slot s = Part<Tile9Slot>("slot", c);
-			s.tile = c.tiles[t];
-			s.correctType = c.tiles[i].type;
-			s.correctRotation = (int)c.tiles[i].transform.localEulerAngles.z;
-			return s;
-		}).ToArray();
+		c.tiles = new[] { Tile(0, 90, 1), Tile(0, 0, 0), Tile(0, 179.999f, 2), Tile(1, 0, 3) };
+		int[] held = { 1, 0, 2, 3 }, angles = { 90, 0, 180, 0 };
+		for (int i = 0; i < 4; i++) {
+			c.Slots[i].tile = c.tiles[held[i]];
+			c.Slots[i].correctType = c.tiles[i].type;
+			c.Slots[i].correctRotation = angles[i];
+		}
 		c.keysTarget = Target("keyTarget", c, "Level9Keys", 5);
 		c.keysTarget.gameObject.SetActive(false);
 		c.keys = Objects("key", c, 3);
@@ -377,8 +378,8 @@ public class Levels7to10Tests : GameTest {
 		// a tile of the wrong type swapped in; skipped, the tiles go to their slots
 		Open(6);
 		Host.Click(door.Slots[0].gameObject);
-		Host.Click(door.Slots[2].gameObject);
-		Assert.Same(door.tiles[2], door.Slots[0].tile);
+		Host.Click(door.Slots[3].gameObject);
+		Assert.Same(door.tiles[3], door.Slots[0].tile);
 		Assert.False(door.isComplete);
 		door.SkipPuzzle();
 		Assert.False(door.Slots[0].gameObject.activeSelf);
@@ -517,6 +518,7 @@ public class Levels7to10Tests : GameTest {
 		scene.Start();
 		Open(8);
 		Use(Found("Level10Element"), c.GetComponentInChildren<UseTarget>());
+		c.blocks[2].transform.localRotation = Quaternion.Euler(0, 0, -0.001f); // upright but for a rounding error
 
 		// "bxy": block b to tile (x,y); "W": the wheel turns
 		foreach (string move in "132 230 W 122 233 330 332 030 W 110 W 322 032 130 W 310 300 W 022 132 W 010 030 W 122 032 330 W 110 120 W 022 332 W 010 000 110 W 322 230 220 332 330".Split(' ')) {
