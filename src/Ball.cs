@@ -139,8 +139,7 @@ public class Ball : BaseComponent {
             Vector3 mousePosWorld = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10));
             float xAmount = mousePosWorld.x - mousePos.x;
             float yAmount = mousePosWorld.y - mousePos.y;
-            if (xAmount == 0 && yAmount == 0) { return; }
-            if (sliderDirection == new Vector3(0,0)) {
+            if (sliderDirection == new Vector3(0,0) && (xAmount != 0 || yAmount != 0)) {
                 sliderDirection = Mathf.Abs(xAmount) > Mathf.Abs(yAmount) ? new Vector3(1, 0) : new Vector3(0, 1);
             }
             sliderTarget.x += xAmount * sliderDirection.x;

@@ -19,7 +19,7 @@ public class Blink : MonoBehaviour
     gameObject.SetActive(!gameObject.activeSelf);
     blinkTimes++;
 
-    if(loop || blinkTimes <= blinkMax)
+    if(loop || blinkTimes < blinkMax)
     {
       Invoke("BlinkObject", 0.3f);
     }

@@ -87,6 +87,7 @@ public class Closeup14_8 : Closeup {
                 element.transform.parent = electricCircle.Center.transform;
         }
         currentActiveCircle = electricCircle.Center;
+        currentActive = electricCircle.id;
     }
 
     public override void SkipPuzzle()

@@ -238,7 +238,6 @@ public class Closeup15_4 : Closeup
 	}
 
 	void FinishPuzzle() {
-		Vector3 finishVelocity = new Vector3();
 		Sounds.instance.Play("doubleClick");
 		lockPressed.SetActive(true);
 		this.currentCoordinates = this.correctCoordinates;
@@ -246,6 +245,6 @@ public class Closeup15_4 : Closeup
 		Longtitude.text = CoordinatesToText(currentCoordinates.x);
 		Latitude.text = CoordinatesToText(currentCoordinates.y);
 		LockCoordinates();
-		bg.transform.localPosition = Vector3.SmoothDamp(bg.transform.localPosition, new Vector3(correctCoordinates.x, 3.2f), ref finishVelocity, 0.1f);
+		LeanTween.moveLocal(bg, new Vector3(correctCoordinates.x, 3.2f), 0.5f);
 	}
 }

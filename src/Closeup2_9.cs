@@ -35,6 +35,11 @@ public class Closeup2_9 : Closeup
 		dragging = false;
 	}
 
+	void OnDestroy()
+	{
+		EventManager.OnInventoryEvent -= HandleInventoryEvent;
+	}
+
 	void OnMouseDown()
 	{
 		if (!flashlightOn) return;

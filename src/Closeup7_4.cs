@@ -95,7 +95,7 @@ public class Closeup7_4 : Closeup
         foreach (var t in tiles)
         {
             if (t != tileSlider && t != tiles[newTile.position])
-                break;
+                continue;
             tileSlider.GetComponent<SpriteRenderer>().sortingOrder = currentSortingLayer - 2;
         }
 

@@ -34,8 +34,9 @@ public class GearSlider : BaseComponent {
 	}
 
 	void OnMouseUp() {
+		bool pressed = dragging;
 		dragging = false;
-		if(!enabled) {
+		if(!pressed || !enabled) {
 			return;
 		}
 		DoSnap();

@@ -377,7 +377,7 @@ public class Inventory : MonoBehaviour
         {
             if (flag)
             {
-                if (items[slotPosition] == selectedItem) return;
+                if (items[slotPosition].GetComponent<InventoryItem>() == selectedItem) return;
 
                 items[slotPosition].GetComponent<InventoryItem>().Activate();
             }

@@ -217,6 +217,7 @@ public class LevelSelect : MonoBehaviour {
             train.transform.localPosition = new Vector3((currentLevel-1)*-353,0,0);
         } else {
             LeanTween.cancel(pointer);
+            PullPointer();
             LeanTween.move(pointer, levelLocations[currentLevel-1].position, 0.8f).setEase(LeanTweenType.easeInOutCubic).setOnComplete(ScrollComplete);
             iTween.MoveTo(train,iTween.Hash("isLocal",true,
                                             "x",(currentLevel-1)*-353,
@@ -475,11 +476,11 @@ public class LevelSelect : MonoBehaviour {
             return;
         }
         zooming=true;
-        Invoke("ZoomComplete",scrollSpeed);
+        Invoke("ZoomComplete",time);
         iTween.ValueTo(Camera.main.gameObject,
                        iTween.Hash("from",scrollCamera.orthographicSize,
                                    "to",size,
-                                   "time",scrollSpeed,
+                                   "time",time,
                                    "easetype",iTween.EaseType.easeInOutCubic,
                                    "onupdate","UpdateOrthographicCameraSize",
                                    "onupdatetarget",gameObject));

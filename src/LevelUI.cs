@@ -40,7 +40,7 @@ public class LevelUI:MonoBehaviour {
 				float diff = 1333f-narrowWidth;
                 textBox.background.GetComponent<RectTransform>().sizeDelta = new Vector2(600,135);
                 textBox.textfield.GetComponent<RectTransform>().sizeDelta = new Vector2(538,90.43f);
-				textBox.transform.position = new Vector3(-100,10,0);
+				textBox.transform.localPosition = new Vector3(-100,10,0);
 				textBox.transform.localScale = new Vector3(0.88f,0.88f,0.88f);
 				inventory.transform.localPosition = new Vector3(666.5f + narrowWidth/2f,0,0);
 				levelButton.transform.localPosition = new Vector3(-62,-692f,0);

@@ -19,7 +19,7 @@ public class PencilButton : BaseComponent {
             return;
         }
         slot = s;
-        transform.localPosition = s.transform.position;
+        transform.position = s.transform.position;
         gameObject.SetActive(true);
     }
 }

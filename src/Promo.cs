@@ -90,9 +90,9 @@ public class Promo : MonoBehaviour
 		yield return www;
 
 		if (id > -1) {
-			games [id].sprite = www.texture != null ? www.texture : defaultImage;
+			games [id].sprite = www.error == null ? www.texture : defaultImage;
 		} else {
-			fullscreenGame.sprite = www.texture != null ? www.texture : defaultImage;
+			fullscreenGame.sprite = www.error == null ? www.texture : defaultImage;
 		}
 		loaded++;
 		if (loaded == toLoad) Main.instance.PromoReady ();

@@ -5,7 +5,7 @@ using UnityEngine;
 public class SpriteAnim : MonoBehaviour {
 	public Sprite[] frames;
 	public float frameTime = 0.1f;
-	int frame;
+	int frame = -1;
 	float nextFrameTime;
 	bool playing = true;
 	bool fullStopped;

@@ -29,8 +29,8 @@ public class TextBox : MonoBehaviour
 		}
 		background.transform.localScale = new Vector3 (scales [s1] * scale, scales [s2] * scale, 1);
 		text = t;
-		if (Language.currentLanguage == Language.ARABIC) text = ArabicSupport.ArabicFixer.Fix (text, false, false);
 		textfield.text = text;
+		if (Language.currentLanguage == Language.ARABIC) textfield.text = ArabicSupport.ArabicFixer.Fix (text, false, false);
 		CancelInvoke ();
 		Invoke ("DoShow", delay);
 	}

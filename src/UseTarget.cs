@@ -94,16 +94,17 @@ public class UseTarget : BaseComponent {
 	void Sweep(){
 		InventoryItem selectedItem = Inventory.instance.selectedItem;
 		List<Vector3> positions = new List<Vector3>();
+		Vector3 sweepStart = SweepStartPosition, sweepEnd = SweepEndPosition;
 
 		positions.Add (selectedItem.transform.position);
 		positions.Add (selectedItem.transform.position);
 
 		for (int j = 1; j < SweepRows-1; j++) {
-			positions.Add((Vector3)Utils.WorldToCanvasPosition(SweepStartPosition));
-			positions.Add((Vector3)Utils.WorldToCanvasPosition(SweepEndPosition));
+			positions.Add((Vector3)Utils.WorldToCanvasPosition(sweepStart));
+			positions.Add((Vector3)Utils.WorldToCanvasPosition(sweepEnd));
 
-			SweepStartPosition.y--;
-			SweepEndPosition.y--;
+			sweepStart.y--;
+			sweepEnd.y--;
 		}
 
 		Vector3[] array = positions.ToArray();
