@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Block14 : BaseComponent {
@@ -29,12 +28,12 @@ public class Block14 : BaseComponent {
     }
 
     void DetermineDirection() {
-        Boolean X = !(limits[0] == position.x && limits[2] == position.x);
-        Boolean Y = !(limits[1] == position.y && limits[3] == position.y);
-        if (X && !Y) {
+        bool horizontal = !(limits[0] == position.x && limits[2] == position.x);
+        bool vertical = !(limits[1] == position.y && limits[3] == position.y);
+        if (horizontal && !vertical) {
             direction = 0;
         }
-        if (Y && !X) {
+        if (vertical && !horizontal) {
             direction = 1;
         }
 

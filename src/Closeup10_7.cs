@@ -80,8 +80,7 @@ public class Closeup10_7 : Closeup {
 			currentEmptySlot = emptyPad;
 		}
 		else{
-			MarbleSlot newSlot = marbleSlots[(int)marble.gridPosition.y].First(s => s.gridPosition.x == marble.gridPosition.x);
-			currentEmptySlot = newSlot;
+			currentEmptySlot = marbleSlots[(int)marble.gridPosition.y].First(s => s.gridPosition.x == marble.gridPosition.x);
 		}
 		currentEmptySlot.CheckIfCorrect("none");
 		marble.gridPosition = oldSlotPosition;
@@ -135,7 +134,7 @@ public class Closeup10_7 : Closeup {
 	}
 
 	public void Clicked(Vector3 mousePos){
-		Marble clickedMarble = marbles.FirstOrDefault(marble1 => Vector2.Distance(marble1.transform.position, mousePos) < minimumClickDistance);
+		Marble clickedMarble = marbles.FirstOrDefault(marble => Vector2.Distance(marble.transform.position, mousePos) < minimumClickDistance);
 		if(clickedMarble != null){
 			MoveToSlot(clickedMarble);
 		}
@@ -150,9 +149,9 @@ public class Closeup10_7 : Closeup {
 	void FinishPuzzle(){
 		Sounds.instance.Play("click", 1f, false, false);
 		ResetPuzzle();
-		Vector3 STOREPOSITION = marbles[16].transform.position;
+		Vector3 storedPosition = marbles[16].transform.position;
 		marbles[16].transform.position = marbles[4].transform.position;
-		marbles[4].transform.position = STOREPOSITION;
+		marbles[4].transform.position = storedPosition;
 		foreach(MarbleSlot[] ring in marbleSlots){
 			foreach(MarbleSlot marbleSlot in ring){
 				marbleSlot.correct = true;

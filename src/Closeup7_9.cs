@@ -16,9 +16,9 @@ public class Closeup7_9 : Closeup
 
     void TurnOnPc()
     {
-        foreach (var gameObject in hiders)
+        foreach (var hider in hiders)
         {
-            LeanTween.alpha(gameObject, 0f, 0.6f).setDelay(lightsDelay);
+            LeanTween.alpha(hider, 0f, 0.6f).setDelay(lightsDelay);
             lightsDelay += 0.1f;
         }
 

@@ -537,7 +537,7 @@ public class MachineController : MonoBehaviour
 	public GameObject machine, hook, hookClosed, hookOpen, engine, plane, grabButton;
 	public GameObject[] moveButtons;
 	public Vector3 targetPosition, hookPosition;
-	private Vector3 velocity, velocity2;
+	private Vector3 hookVelocity, machineVelocity;
 	private int currentDirection;
 	private ControllerButton.Type action;
 	public bool engineTaken;
@@ -590,8 +590,8 @@ public class MachineController : MonoBehaviour
 		}
 
 		hookPosition.x = targetPosition.x;
-		hook.transform.position = Vector3.SmoothDamp(hook.transform.position, hookPosition, ref velocity, smoothing);
-		machine.transform.position = Vector3.SmoothDamp(machine.transform.position, targetPosition, ref velocity2, smoothing);
+		hook.transform.position = Vector3.SmoothDamp(hook.transform.position, hookPosition, ref hookVelocity, smoothing);
+		machine.transform.position = Vector3.SmoothDamp(machine.transform.position, targetPosition, ref machineVelocity, smoothing);
 	}
 
 	public void SetState(int direction, ControllerButton.Type type)

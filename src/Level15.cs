@@ -311,10 +311,10 @@ public class Level15 : Level {
 	}
 
 	void GetStatus () {
-		MemoryLight[] memoryLights = Closeup15_11.instance.lights;
+		MemoryLight[] closeupLights = Closeup15_11.instance.lights;
 		for (int i = 0; i < scales.Length; i ++) {
-			scales[i] = memoryLights[i].lever.transform.localScale;
-			lights[i] = memoryLights[i].lightActive;
+			scales[i] = closeupLights[i].lever.transform.localScale;
+			lights[i] = closeupLights[i].lightActive;
 		}
 	}
 

@@ -37,7 +37,6 @@ public class LevelUI:MonoBehaviour {
             case ScaleManager.RatioType.Narrow:
 				float aspect = (float)Screen.width/Screen.height;
 				float narrowWidth = aspect/Config.FULL_HD*1333f;
-				float diff = 1333f-narrowWidth;
                 textBox.background.GetComponent<RectTransform>().sizeDelta = new Vector2(600,135);
                 textBox.textfield.GetComponent<RectTransform>().sizeDelta = new Vector2(538,90.43f);
 				textBox.transform.localPosition = new Vector3(-100,10,0);
@@ -81,12 +80,12 @@ public class LevelUI:MonoBehaviour {
         Hints.ShowHint();
     }
 
-    public void ShowHintArrow (Transform transform) {
-        if (transform == null) {
+    public void ShowHintArrow (Transform target) {
+        if (target == null) {
             HideHintArrow();
             return;
         }
-        Vector3 position = (Vector3)Utils.WorldToCanvasPosition(transform.position,null);
+        Vector3 position = Utils.WorldToCanvasPosition(target.position,null);
         ShowHintArrow(position);
     }
 
@@ -95,7 +94,7 @@ public class LevelUI:MonoBehaviour {
             HideHintArrow();
             return;
         }
-		Vector3 position = (Vector3)Utils.WorldToCanvasPosition(target.transform.position,null);
+		Vector3 position = Utils.WorldToCanvasPosition(target.transform.position,null);
         ShowHintArrow(position);
     }
 

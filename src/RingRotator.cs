@@ -55,11 +55,11 @@ public class RingRotator : MonoBehaviour {
         currentAngle = ResetAngle(currentAngle);
 		targetAngle = currentAngle;
 		float shortestAngle = targetAngle;
-		float temp = 5000;
+		float minDistance = 5000;
 		for (int i = 0; i < snapAngles.Length; i++) {
 			float distanceCur = Mathf.Abs(snapAngles[i] - targetAngle);
-			if (distanceCur < temp) {
-				temp = distanceCur;
+			if (distanceCur < minDistance) {
+				minDistance = distanceCur;
 				shortestAngle = snapAngles[i];
 				snapAngleIndex = i;
 			}

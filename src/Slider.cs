@@ -139,9 +139,9 @@ public class Slider : BaseComponent {
 		tapSmoothing = smoothing;
 		smoothing = 0f;
 		tapStartPosition = transform.position;
-		float startProg = progress > 0.5f ? progress - reactionSize : progress + reactionSize;
+		float tapEndProgress = progress > 0.5f ? progress - reactionSize : progress + reactionSize;
 
-		tapEndPosition = Vector3.Lerp (startPosition, endPosition, startProg);
+		tapEndPosition = Vector3.Lerp (startPosition, endPosition, tapEndProgress);
 
 		LeanTween.move (gameObject, tapEndPosition, reactionSpeed)
 			.setEase (LeanTweenType.easeOutCubic).setOnUpdate (UpdateTapReaction).setOnComplete(GoBack);

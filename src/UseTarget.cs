@@ -11,7 +11,7 @@ public class UseTarget : BaseComponent {
 	[Header("Generic")]
 	public string id;
 	public AnimationType Animation;
-	int selectedItemId;
+	int selectedItemSlot;
 
 
 	[Header("Break")]
@@ -33,7 +33,7 @@ public class UseTarget : BaseComponent {
 
 		if (Inventory.instance.GetSelectedItemType () == id) {
 			
-			selectedItemId = Inventory.instance.GetSelectedItemSlot ();
+			selectedItemSlot = Inventory.instance.GetSelectedItemSlot ();
 
 			Enable (false, true);
 
@@ -100,15 +100,14 @@ public class UseTarget : BaseComponent {
 		positions.Add (selectedItem.transform.position);
 
 		for (int j = 1; j < SweepRows-1; j++) {
-			positions.Add((Vector3)Utils.WorldToCanvasPosition(sweepStart));
-			positions.Add((Vector3)Utils.WorldToCanvasPosition(sweepEnd));
+			positions.Add(Utils.WorldToCanvasPosition(sweepStart));
+			positions.Add(Utils.WorldToCanvasPosition(sweepEnd));
 
 			sweepStart.y--;
 			sweepEnd.y--;
 		}
 
-		Vector3[] array = positions.ToArray();
-		LeanTween.moveSpline (selectedItem.gameObject, array, 0.5f).setOnComplete (RemoveItem);
+		LeanTween.moveSpline (selectedItem.gameObject, positions.ToArray(), 0.5f).setOnComplete (RemoveItem);
 
 	}
 
@@ -116,7 +115,7 @@ public class UseTarget : BaseComponent {
 		Enable (true, true);
 
 		if (remove) {
-			Inventory.instance.RemoveItemBySlotPosition (selectedItemId);
+			Inventory.instance.RemoveItemBySlotPosition (selectedItemSlot);
 		}
 
 		if (main != null)

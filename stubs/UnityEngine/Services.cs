@@ -165,7 +165,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> values;
-		static string File => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
 		static Dictionary<string, string> Values
 		{
@@ -173,8 +173,8 @@ namespace UnityEngine
 			{
 				if (values != null) return values;
 				values = new Dictionary<string, string>();
-				if (System.IO.File.Exists(File))
-					foreach (string line in System.IO.File.ReadAllLines(File))
+				if (File.Exists(FilePath))
+					foreach (string line in File.ReadAllLines(FilePath))
 					{
 						int eq = line.IndexOf('=');
 						if (eq > 0) values[Uri.UnescapeDataString(line.Substring(0, eq))] = Uri.UnescapeDataString(line.Substring(eq + 1));
@@ -199,7 +199,7 @@ namespace UnityEngine
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
-			System.IO.File.WriteAllLines(File, Values.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value)));
+			File.WriteAllLines(FilePath, Values.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value)));
 		}
 	}
 
