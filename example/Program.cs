@@ -3,7 +3,7 @@ using UnityEngine;
 // The host's part: builds the scene, runs frames, and plays as a player would on a first run:
 // Play on the main menu, through the intro, level select, then level 1, where it takes the ladder.
 PlayerPrefs.DeleteAll();
-global::Main main = Scene.Build();
+Main main = Scene.Build();
 Host.Step();
 Debug.Log("Main menu shown: " + main.mainMenu.gameObject.activeInHierarchy);
 

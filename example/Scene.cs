@@ -39,10 +39,10 @@ public static class Scene {
 		select.menuCanvas = canvas.GetComponent<Canvas>();
 		select.scrollCamera = camera;
 		select.world = Child("world", select.transform).gameObject;
-		select.levelLocations = new Transform[15];
-		select.lockedImages = new GameObject[15];
-		select.cameraLevelPositions = new Vector2[15];
-		for (int i = 0; i < 15; i++) {
+		select.levelLocations = new Transform[Model.NUMBER_OF_LEVELS];
+		select.lockedImages = new GameObject[Model.NUMBER_OF_LEVELS];
+		select.cameraLevelPositions = new Vector2[Model.NUMBER_OF_LEVELS];
+		for (int i = 0; i < Model.NUMBER_OF_LEVELS; i++) {
 			select.levelLocations[i] = Child("location" + (i + 1), select.world.transform);
 			select.levelLocations[i].position = new Vector3(0, 1 - i * 0.3f, 0);
 			select.lockedImages[i] = Child("locked" + (i + 1), select.world.transform).gameObject;
@@ -76,7 +76,7 @@ public static class Scene {
 		inventory.slots = new GameObject[5];
 		RectTransform tooltip = Place(Make<RectTransform>("tooltip", prefabs), 445, 0); // where InventorySlot.Hide sends it
 		Make<Text>("text", tooltip);
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < inventory.slots.Length; i++) {
 			InventorySlot slot = Place(Make<InventorySlot>("slot" + i, inventory.transform), 860, 240 - i * 120);
 			slot.gameObject.AddComponent<Image>();
 			slot.prefabWide = slot.prefabNarrow = tooltip;
@@ -97,7 +97,7 @@ public static class Scene {
 		Shop shop = (Shop)windows.windows[0];
 		string[] shopTexts = { "levelPack1", "levelPack2", "levelPack3", "removeAds", "allIn" };
 		shop.items = new ShopItem[5];
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < shop.items.Length; i++) {
 			shop.items[i] = Fill(Make<ShopItem>("item" + i, shop.transform));
 			shop.items[i].id = i;
 			shop.items[i].headerTextId = shopTexts[i];
@@ -116,8 +116,8 @@ public static class Scene {
 		rate.transform.position = center;
 
 		Game game = main.GetComponent<Game>();
-		game.levels = new GameObject[15];
-		for (int i = 1; i <= 15; i++) {
+		game.levels = new GameObject[Model.NUMBER_OF_LEVELS];
+		for (int i = 1; i <= Model.NUMBER_OF_LEVELS; i++) {
 			Level level = new GameObject("Level" + i, i == 1 ? typeof(Level1) : typeof(Level)).GetComponent<Level>();
 			level.closeupControllers = new Closeup[0];
 			level.mainView = Child("mainView", level.transform).gameObject;

@@ -25,7 +25,7 @@ public class Closeup7_3 : Closeup
 
     private bool CheckPuzzle()
     {
-        for (var i = 0; i < 5; i++)
+        for (var i = 0; i < numbers.Length; i++)
         {
             if(numbers[i] != correctCombination[i]) return false;
         }

@@ -119,10 +119,10 @@ public class Inventory : MonoBehaviour
                 ItemCombination comb = CheckCombination(selectedItem, item);
                 if (comb != null)
                 {
-                    Vector2 startPos = (Vector2)slots[selectedItem.slot].transform.position;
+                    Vector2 startPos = slots[selectedItem.slot].transform.position;
                     if (item.slot > selectedItem.slot)
                     {
-                        startPos = (Vector2)slots[item.slot].transform.position;
+                        startPos = slots[item.slot].transform.position;
                     }
 
                     RemoveItemOfType(selectedItem.type);

@@ -7,7 +7,7 @@ public class Main : MonoBehaviour {
 	public static bool is_amazon;
 	public Promo promo;
 	public bool busy;	// a window is open
-	public Main.Location location;
+	public Location location;
 	public Font[] fonts;
 	public Game game;
 	public Sounds sounds;

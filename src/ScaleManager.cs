@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static class ScaleManager {
 	public enum RatioType { HD, Narrow, IPAD }
-	public static ScaleManager.RatioType screenType;
+	public static RatioType screenType;
 
 	// HD from 16:9 up, IPAD about 4:3, Narrow between
 	public static void Init() {

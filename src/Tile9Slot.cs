@@ -19,8 +19,7 @@ public class Tile9Slot : BaseComponent
         tile.GetComponent<SpriteRenderer>().color = new Color(0.4f, 0.9f, 0.83f); // #66E6D4
         Sounds.instance.Play("Click", 1);
 
-        Closeup9_6 closeup = (Closeup9_6)(object)main;
-        closeup.SelectSlot(this);
+        ((Closeup9_6)main).SelectSlot(this);
     }
 
     // Use this for initialization

@@ -19,7 +19,7 @@ public class WindowManager : MonoBehaviour {
 		}
 	}
 
-	public void ShowWindow(WindowManager.WindowType type, bool fromGame) {
+	public void ShowWindow(WindowType type, bool fromGame) {
 		if (current != null) {
 			previous.Push(current);
 			current.gameObject.SetActive(false);

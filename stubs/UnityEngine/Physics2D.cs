@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal override float Intersect(Vector2 origin, Vector2 direction)
 		{
 			Vector3 o = transform.InverseTransformPoint(origin);
-			Vector3 d = transform.InverseTransformPoint((Vector3)origin + (Vector3)direction) - o;
+			Vector3 d = transform.InverseTransformPoint(origin + direction) - o;
 			Vector2 min = offset - size / 2f, max = offset + size / 2f;
 			float tMin = 0f, tMax = float.MaxValue;
 			for (int axis = 0; axis < 2; axis++)
